@@ -1,0 +1,45 @@
+using System;
+using System.Diagnostics.CodeAnalysis;
+using System.Drawing;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using System.ComponentModel;
+using TalsaZa.ZWheel.Plugin;
+
+namespace TalsaZa.ZWheel.Plugin
+{
+	public class WinToolsAttribute : ModuleInfoAttribute
+	{
+		public override Bitmap GetButtonBitmap(ModuleData data)
+		{
+			Bitmap bitmap = null;
+			int ToolTypeIndex = 0;
+			ComponentResourceManager resources = new ComponentResourceManager(typeof(WinTools));
+			bitmap = null;
+			if (data.ContainsKey("ToolType"))
+			{
+				ToolTypeIndex = Convert.ToInt32(data["ToolType"]);
+			}
+			// The toolbar uses the hover image as the setup preview, matching GetBackImage's
+			// naming.
+			bitmap = (Bitmap)resources.GetObject("Img.BtnEnter" + ToolTypeIndex);
+			if (bitmap != null)
+			{
+				// Scaled to 16x16 for the button list; a missing image stays null.
+				bitmap = new Bitmap(bitmap, new Size(0x10, 0x10));
+			}
+			return bitmap;
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public override bool ShowSetupDialog(ModuleData data)
+		{
+			using (WinToolsSetup setup = new WinToolsSetup(data))
+			{
+				// Only OK counts as accepted, so Cancel or closing the dialog leaves the button
+				// unchanged.
+				return ((setup.ShowDialog() == DialogResult.OK) ? true : false);
+			}
+		}
+	}
+}

@@ -1,0 +1,375 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+using System.Runtime.InteropServices;        // For using Windows API
+
+namespace TalsaZa.ZWheel
+{
+    class ZWheelAPI
+    {
+        private const uint   GA_ROOT            = 2;
+        private const int    SW_SHOWNOACTIVATE  = 4;
+        private static readonly IntPtr HWND_TOPMOST = new IntPtr(-1);
+        private const uint   SWP_NOSIZE         = 0x0001;
+        private const uint   SWP_NOMOVE         = 0x0002;
+        private const uint   SWP_NOACTIVATE     = 0x0010;
+        private const uint   SWP_SHOWWINDOW     = 0x0040;
+
+        private const uint   WM_NULL            = 0x0000;
+        private const int    WM_HSCROLL         = 0x0114;
+        private const int    WM_VSCROLL         = 0x0115;
+        private const uint   WM_MOUSEWHEEL      = 0x020A;
+        private const uint   WM_MOUSEHWHEEL     = 0x020E;
+        private const int    WHEEL_DELTA        = 120;
+        private const int    SB_PAGEUP          = 2;
+        private const int    SB_PAGEDOWN        = 3;
+
+        private const int    VK_LBUTTON         = 0x01;
+        private const int    VK_RBUTTON         = 0x02;
+        private const int    VK_MBUTTON         = 0x04;
+        private const int    VK_XBUTTON1        = 0x05;
+        private const int    VK_XBUTTON2        = 0x06;
+        private const int    VK_SHIFT           = 0x10;
+        private const int    VK_CONTROL         = 0x11;
+
+        private const int    MK_LBUTTON         = 0x0001;
+        private const int    MK_RBUTTON         = 0x0002;
+        private const int    MK_SHIFT           = 0x0004;
+        private const int    MK_CONTROL         = 0x0008;
+        private const int    MK_MBUTTON         = 0x0010;
+        private const int    MK_XBUTTON1        = 0x0020;
+        private const int    MK_XBUTTON2        = 0x0040;
+
+        [DllImport("user32.dll", CallingConvention = CallingConvention.StdCall, EntryPoint = "GetAncestor", ExactSpelling = true, SetLastError = true)]
+        static extern private IntPtr GetAncestor(IntPtr hwnd, uint gaFlags);
+
+        [DllImport("user32.dll", CallingConvention = CallingConvention.StdCall, EntryPoint = "GetAsyncKeyState", ExactSpelling = true, SetLastError = true)]
+        static extern private short GetAsyncKeyState(int vKey);
+
+        [DllImport("user32.dll", CallingConvention = CallingConvention.StdCall, EntryPoint = "IsChild", ExactSpelling = true, SetLastError = true)]
+        static extern private int IsChild(IntPtr hwndParent, IntPtr hwnd);
+
+        [DllImport("user32.dll", CallingConvention = CallingConvention.StdCall, EntryPoint = "ShowWindow", ExactSpelling = true, SetLastError = true)]
+        static extern private int ShowWindow(IntPtr hwnd, int nCmdShow);
+
+        [DllImport("user32.dll", CallingConvention = CallingConvention.StdCall, EntryPoint = "SetWindowPos", ExactSpelling = true, SetLastError = true)]
+        static extern private int SetWindowPos(IntPtr hwnd, IntPtr hwndInsertAfter, int x, int y, int cx, int cy, uint uFlags);
+
+        [DllImport("user32.dll", CallingConvention = CallingConvention.StdCall, EntryPoint = "PostMessageW", ExactSpelling = true, SetLastError = true)]
+        static extern private int PostMessageW(IntPtr hwnd, uint msg, UIntPtr wParam, IntPtr lParam);
+
+        [DllImport("user32.dll", CallingConvention = CallingConvention.StdCall, EntryPoint = "SendMessageW", ExactSpelling = true, SetLastError = true)]
+        static extern private IntPtr SendMessage(IntPtr hwnd, uint msg, UIntPtr wParam, IntPtr lParam);
+
+        [DllImport("user32.dll", CallingConvention = CallingConvention.StdCall, EntryPoint = "GetParent", ExactSpelling = true, SetLastError = true)]
+        static extern private IntPtr GetParent(IntPtr hwnd);
+
+        public static IntPtr GetTopParentWindow(IntPtr window)
+        {
+            IntPtr result;
+
+            // Top Window Handle
+            IntPtr tempWindow = GetAncestor(window, GA_ROOT);
+            result = tempWindow;
+            return (result);
+        }
+
+
+        public static bool IsPressKeyboard(System.Windows.Forms.Keys keycode)
+        {
+            // Only the high bit, meaning "held now", is tested; the low bit, meaning "pressed
+            // since the last call", is ignored.
+            if((GetAsyncKeyState((short)keycode) & 0x8000) != 0)
+            {
+                return(true);
+            }
+            else
+            {
+                return(false);
+            }
+        }
+
+
+        public static bool IsInternalWindow(IntPtr parent, IntPtr target)
+        {
+            if(parent == target)
+            {
+                return(true);
+            }
+            if(IsChild(parent, target) != 0)
+            {
+                return(true);
+            }
+            return(false);
+        }
+
+
+        public static void DislpayPopupWindow(IntPtr window)
+        {
+            // SW_SHOWNOACTIVATE and SWP_NOACTIVATE together keep focus in whatever window the user
+            // is working in.
+            ShowWindow(window, SW_SHOWNOACTIVATE);
+            SetWindowPos(window,
+                         HWND_TOPMOST,
+                         0,
+                         0,
+                         0,
+                         0,
+                         SWP_SHOWWINDOW | SWP_NOSIZE | SWP_NOMOVE | SWP_NOACTIVATE);
+        }
+
+
+        public static IntPtr[] GetChildWindowList(IntPtr window)
+        {
+            List<IntPtr> childWindowList = null;
+            childWindowList = new List<IntPtr>();
+            GCHandle handle = new GCHandle();
+            // The GCHandle lets the managed list travel through the native callback as an IntPtr
+            // and stay reachable until Free is called.
+            handle = GCHandle.Alloc(childWindowList);
+            IntPtr childWindowList_IntPtr = GCHandle.ToIntPtr(handle);
+            WindowsAPI.EnumChildWindowsStart(window, new WindowsAPI.EnumChildWindowsEvent(GetChildWindowProc), childWindowList_IntPtr);
+            // Free runs only after enumeration returns, so the handle stays valid for every
+            // callback.
+            handle.Free();
+            IntPtr[] result = childWindowList.ToArray();
+            return(result);
+        }
+
+
+        public static bool GetChildWindowProc(IntPtr window, IntPtr @object)
+        {
+            List<IntPtr> childWindowList = null;
+            GCHandle handle = new GCHandle();
+            handle = GCHandle.FromIntPtr(@object);
+            childWindowList = (List<IntPtr>)handle.Target;
+            if(childWindowList != null)
+            {
+                childWindowList.Add(window);
+            }
+            // Returning true keeps the enumeration going through all child windows.
+            return(true);
+        }
+
+
+        public enum ScrollType
+        {
+            Vert,
+            Horz,
+        };
+
+
+        public class TargetInfo
+        {
+            public IntPtr     TargetWindow;
+            public bool       DirectScroll;
+            public bool       InhereScroll;
+            public ScrollInfo HxScrollInfo;
+            public ScrollInfo VxScrollInfo;
+        };
+
+
+        public class ScrollInfo
+        {
+            public IntPtr  TargetScroll;
+            public ScrollType ScrollFormat;
+            public bool    InhereScroll;
+            public int     Position;
+            public int     Minimum;
+            public int     Maximum;
+            public int     PageSize;
+            public int     TrackPos;
+        };
+
+
+        public static bool NormalScroll(Point cPoint, ScrollType wStyle, int wDelta, TargetInfo twInfo, bool sFilpX, bool sFilpY)
+        {
+            uint   msg;
+            int    dlt;
+            uint   wParam;
+            int    lParam;
+            IntPtr target;
+            bool   status = false;
+            if(twInfo.TargetWindow != IntPtr.Zero)
+            {
+                // Target Window Handle
+                target = twInfo.TargetWindow;
+
+                // Parameter Initialize
+                msg = 0;
+                dlt = 0;
+
+                // Horizontal Scroll
+                if(wStyle == ScrollType.Horz)
+                {
+                    // For Windows Parameter
+                    msg = WM_MOUSEHWHEEL;
+                    dlt = (!sFilpX) ? (wDelta) : (-wDelta);
+                }
+                else if(wStyle == ScrollType.Vert)
+                {
+                    // For Windows Parameter
+                    msg = WM_MOUSEWHEEL;
+                    dlt = (!sFilpY) ? (wDelta) : (-wDelta);
+                }
+
+                // For Windows Parameter
+                wParam = (uint)(dlt << 16);                                                                                  //##### For Delta Value
+                // The screen coordinates go into the low word (X) and high word (Y) of lParam;
+                // masking X with 0xFFFF keeps a negative X on a second monitor from filling the
+                // high word.
+                lParam = ((int)cPoint.Y << 16) | ((int)cPoint.X & 0xFFFF);                                                   //##### For Position Value
+                // The button and modifier flags are read from the live key state at send time and
+                // fill the low word beside the delta.
+                wParam = wParam | (uint)((GetAsyncKeyState(VK_LBUTTON)  & 0x8000) != 0 ? MK_LBUTTON  : 0);                  //##### For Mouse Key    Value
+                wParam = wParam | (uint)((GetAsyncKeyState(VK_RBUTTON)  & 0x8000) != 0 ? MK_RBUTTON  : 0);                  //##### For Mouse Key    Value
+                wParam = wParam | (uint)((GetAsyncKeyState(VK_MBUTTON)  & 0x8000) != 0 ? MK_MBUTTON  : 0);                  //##### For Mouse Key    Value
+                wParam = wParam | (uint)((GetAsyncKeyState(VK_XBUTTON1) & 0x8000) != 0 ? MK_XBUTTON1 : 0);                  //##### For Mouse Key    Value
+                wParam = wParam | (uint)((GetAsyncKeyState(VK_XBUTTON2) & 0x8000) != 0 ? MK_XBUTTON2 : 0);                  //##### For Mouse Key    Value
+                wParam = wParam | (uint)((GetAsyncKeyState(VK_SHIFT)    & 0x8000) != 0 ? MK_SHIFT    : 0);                  //##### For Modifier    Value
+                wParam = wParam | (uint)((GetAsyncKeyState(VK_CONTROL)  & 0x8000) != 0 ? MK_CONTROL  : 0);                  //##### For Modifier    Value
+
+                // Send Message
+                PostMessageW(target, msg, new UIntPtr(wParam), new IntPtr(lParam));
+                // The message is posted and then a blocking WM_NULL is sent to the same window, so
+                // this call returns only after the window has reached the WM_NULL in its message
+                // queue.
+                SendMessage(target, WM_NULL, UIntPtr.Zero, IntPtr.Zero);
+                status = true;
+            }
+            return(status);
+        }
+
+
+        public static bool CustomScroll(Point cPoint, ScrollType wStyle, int wDelta, TargetInfo twInfo, int sLineX, int sLineY)
+        {
+            int        msg;
+            ScrollInfo info = null;
+            IntPtr     hwnd;
+            IntPtr     scrl;
+            int        unt;
+            int        times;
+            bool       status = false;
+            if(twInfo.TargetWindow != IntPtr.Zero)
+            {
+                // Parameter Initialize
+                info = null;
+                msg  = 0;
+
+                // In direct mode the horizontal bar wins over the vertical one whatever the wheel
+                // direction; otherwise the wheel direction picks the bar.
+                if(twInfo.DirectScroll == true)
+                {
+                    if(twInfo.HxScrollInfo != null)
+                    {
+                        info = twInfo.HxScrollInfo;
+                        msg  = WM_HSCROLL;
+                    }
+                    else if(twInfo.VxScrollInfo != null)
+                    {
+                        info = twInfo.VxScrollInfo;
+                        msg  = WM_VSCROLL;
+                    }
+                }
+                else if(wStyle == ScrollType.Vert)
+                {
+                    info = twInfo.VxScrollInfo;
+                    msg  = WM_VSCROLL;
+                }
+                else if(wStyle == ScrollType.Horz)
+                {
+                    info = twInfo.HxScrollInfo;
+                    msg  = WM_HSCROLL;
+                }
+
+                // msg stays 0 only in direct mode when neither bar info is set; no message is sent
+                // then and the method returns false.
+                if(msg != 0)
+                {
+                    scrl = IntPtr.Zero;
+                    hwnd = IntPtr.Zero;
+
+                    // Not scrolling window
+                    if(info == null)
+                    {
+                        scrl = IntPtr.Zero;
+                        hwnd = twInfo.TargetWindow;
+                    }
+                    // Not inherited child window
+                    else if(twInfo.DirectScroll == true)
+                    {
+                        // A scroll-bar control gets its scroll messages through its parent, with
+                        // the bar's handle in lParam.
+                        scrl = info.TargetScroll;
+                        hwnd = GetParent(scrl);
+                    }
+                    // Inherited child window
+                    else if(info.InhereScroll == true)
+                    {
+                        scrl = IntPtr.Zero;
+                        hwnd = twInfo.TargetWindow;
+                    }
+                    // Not inherited child window
+                    else
+                    {
+                        scrl = info.TargetScroll;
+                        hwnd = GetParent(scrl);
+                    }
+
+                    // Without Ctrl Pressing
+                    if((GetAsyncKeyState(VK_CONTROL) & 0x8000) == 0)
+                    {
+                        // Calculate the times
+                        if(msg == WM_VSCROLL)
+                        {
+                            // Vertical scrolling uses sLineX and horizontal scrolling uses sLineY.
+                            // With integer division, a delta of 120 and a line count of 3 gives
+                            // times = 3, and a delta of -40 with 2 lines gives 0, so a partial
+                            // notch posts nothing.
+                            times = wDelta * sLineX / WHEEL_DELTA;
+                        }
+                        else
+                        {
+                            times = wDelta * sLineY / WHEEL_DELTA;
+                        }
+
+                        // Calculate The UP or Down Scroll
+                        unt = (times > 0) ? (0) : (1);
+
+                        // Toggle Event
+                        for(int i = 0; i < Math.Abs(times); i++)
+                        {
+                            // One line message is posted per computed step, so the step count sets
+                            // how far the view moves.
+                            PostMessageW(hwnd, (uint)msg, new UIntPtr((uint)unt), scrl);
+                        }
+                        SendMessage(hwnd, WM_NULL, UIntPtr.Zero, IntPtr.Zero);
+                    }
+                    // Pressed Ctrl Key
+                    else
+                    {
+                        // Calculate the times
+                        if(msg == WM_VSCROLL)
+                        {
+                            times = wDelta * sLineX / WHEEL_DELTA;
+                        }
+                        else
+                        {
+                            times = wDelta * sLineY / WHEEL_DELTA;
+                        }
+
+                        // Calculate The Page Up or Page Down Scroll
+                        unt = (times > 0) ? (SB_PAGEUP) : (SB_PAGEDOWN);
+
+                        // Toggle Event
+                        PostMessageW(hwnd, (uint)msg, new UIntPtr((uint)unt), scrl);
+                        SendMessage(hwnd, WM_NULL, UIntPtr.Zero, IntPtr.Zero);
+                    }
+                    status = true;
+                }
+            }
+            return(status);
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace WindowsAPI
+{
+	#region フックのデリゲート
+	/// <summary>
+	/// フックプロシージャ用デリゲート
+	/// </summary>
+	delegate int HookHandler(int code, IntPtr wParam, IntPtr lParam);
+	#endregion
+}

@@ -1,0 +1,76 @@
+///<summary>
+/// Win32 window, keyboard and icon functions used by the plugin.
+///</summary>
+internal static class NativeMethods {
+
+    /// <summary>
+    /// Returns nonzero when the window was brought to the foreground; ExecCommand passes that
+    /// result back as its own.
+    /// </summary>
+    [global::System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    [global::System.Runtime.InteropServices.DllImportAttribute("user32.dll", CallingConvention = global::System.Runtime.InteropServices.CallingConvention.StdCall, SetLastError = true)]
+    public static extern unsafe int SetForegroundWindow(global::HWND__* p0);
+
+    /// <summary>
+    /// The second argument is a show command; ExecCommand passes 9 to restore a minimized window
+    /// without waiting for it to repaint.
+    /// </summary>
+    [global::System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    [global::System.Runtime.InteropServices.DllImportAttribute("user32.dll", CallingConvention = global::System.Runtime.InteropServices.CallingConvention.StdCall, SetLastError = true)]
+    public static extern unsafe int ShowWindowAsync(global::HWND__* p0, int p1);
+
+    /// <summary>
+    /// Returns nonzero when the window is minimized, which decides whether it must be restored
+    /// before being focused.
+    /// </summary>
+    [global::System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    [global::System.Runtime.InteropServices.DllImportAttribute("user32.dll", CallingConvention = global::System.Runtime.InteropServices.CallingConvention.StdCall, SetLastError = true)]
+    public static extern unsafe int IsIconic(global::HWND__* p0);
+
+    /// <summary>
+    /// The high bit (0x8000) of the result is set while the key is down at the moment of the call.
+    /// </summary>
+    [global::System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    [global::System.Runtime.InteropServices.DllImportAttribute("user32.dll", CallingConvention = global::System.Runtime.InteropServices.CallingConvention.StdCall, SetLastError = true)]
+    public static extern short GetAsyncKeyState(int p0);
+
+    /// <summary>
+    /// Fills the given _SHFILEINFOW; any icon handle it returns is owned by the caller and must be
+    /// released with DestroyIcon.
+    /// </summary>
+    [global::System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    [global::System.Runtime.InteropServices.DllImportAttribute("shell32.dll", CallingConvention = global::System.Runtime.InteropServices.CallingConvention.StdCall, SetLastError = true)]
+    public static extern unsafe uint SHGetFileInfoW(char* p0, uint p1, global::_SHFILEINFOW* p2, uint p3, uint p4);
+
+    [global::System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    [global::System.Runtime.InteropServices.DllImportAttribute("user32.dll", CallingConvention = global::System.Runtime.InteropServices.CallingConvention.StdCall, SetLastError = true)]
+    public static extern unsafe int DestroyIcon(global::HICON__* p0);
+
+    [global::System.Security.SuppressUnmanagedCodeSecurityAttribute]
+    [global::System.Runtime.InteropServices.DllImportAttribute("shell32.dll", CallingConvention = global::System.Runtime.InteropServices.CallingConvention.StdCall, SetLastError = true)]
+    public static extern unsafe uint ExtractIconExW(char* p0, int p1, global::HICON__** p2, global::HICON__** p3, uint p4);
+}
+
+/// <summary>
+/// Opaque handle type; only pointers to it are passed, the field is never read.
+/// </summary>
+internal struct HWND__ {
+    public int unused;
+}
+
+internal struct HICON__ {
+    public int unused;
+}
+
+/// <summary>
+/// Layout must match the native structure field by field, with 260 and 80 character buffers for the
+/// display and type names.
+/// </summary>
+[global::System.Runtime.InteropServices.StructLayoutAttribute(global::System.Runtime.InteropServices.LayoutKind.Sequential, CharSet = global::System.Runtime.InteropServices.CharSet.Unicode)]
+internal unsafe struct _SHFILEINFOW {
+    public global::HICON__* hIcon;
+    public int iIcon;
+    public uint dwAttributes;
+    public fixed char szDisplayName[260];
+    public fixed char szTypeName[80];
+}
