@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Resources;
 using System.ComponentModel;
 using System.Media;
+using System.Runtime.InteropServices;
 
 namespace TalsaZa.ZWheel.Plugin {
 	/// <summary>
@@ -86,14 +87,39 @@ namespace TalsaZa.ZWheel.Plugin {
 			Bitmap imgRet = null;
 			ComponentResourceManager plugInfo = new ComponentResourceManager(typeof(MediaKey));
 			imgRet = null;
-			if (type == ImageType.Enter) {
+			if (type == ImageType.MouseEnter) {
 				imgRet = (Bitmap)plugInfo.GetObject("Img.BtnEnter");
-			} else if (type == ImageType.Leave) {
+			} else if (type == ImageType.MouseLeave) {
 				imgRet = (Bitmap)plugInfo.GetObject("Img.BtnLeave");
-			} else if (type == ImageType.Click) {
+			} else if (type == ImageType.MouseClick) {
 				imgRet = (Bitmap)plugInfo.GetObject("Img.BtnClick");
 			}
 			return imgRet;
+		}
+
+		// WM_APPCOMMAND を送る
+		[DllImport("user32.dll", CallingConvention = CallingConvention.StdCall, EntryPoint = "SendMessageW", SetLastError = true)]
+		private static extern IntPtr SendMessageW(IntPtr hWnd, uint msg, IntPtr wParam, IntPtr lParam);
+
+		private const uint WM_APPCOMMAND = 0x0319;
+
+		// コンボの順（ホーム、戻る、進む、更新、中止、検索、お気に入り）の APPCOMMAND_BROWSER_*
+		private static readonly int[] s_AppCommands = { 7, 1, 2, 3, 4, 5, 6 };
+
+		// 動作ボタンのコマンドを実行
+		public override bool ExecCommand(ModuleArgs args) {
+			int iToolType = 0;
+
+			if (Data.ContainsKey("ToolType")) {
+				iToolType = Convert.ToInt32(Data["ToolType"]);
+			}
+			// 対象ウィンドウがなければ送らない
+			if (args.ParentWindow == IntPtr.Zero) {
+				return false;
+			}
+			// コマンドは lParam の上位ワード
+			SendMessageW(args.ParentWindow, WM_APPCOMMAND, args.ParentWindow, new IntPtr(s_AppCommands[iToolType] << 16));
+			return true;
 		}
 
 	} //MediaKey

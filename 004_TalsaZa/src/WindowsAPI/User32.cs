@@ -1,13 +1,27 @@
 using System;
 using System.Runtime.InteropServices;
 
-namespace WindowsAPI
+namespace TalsaZa.ZWinAPI
 {
-	#region ウィンドウの列挙デリゲート
-	/// <summary>
-	/// EnumChildWindowsFX 用
-	/// </summary>
-	[return: MarshalAs(UnmanagedType.Bool)]
-	delegate bool EnumChildWindowsEvent(IntPtr window, IntPtr Params);
-	#endregion
+	partial class WindowsAPI
+	{
+		#region ウィンドウの列挙デリゲート
+		/// <summary>
+		/// EnumChildWindowsFX 用
+		/// </summary>
+		[return: MarshalAs(UnmanagedType.Bool)]
+		internal delegate bool EnumChildWindowsEvent(IntPtr window, IntPtr Params);
+		#endregion
+
+		[DllImport("user32.dll", CallingConvention = CallingConvention.StdCall, EntryPoint = "EnumChildWindows", ExactSpelling = true, SetLastError = true)]
+		static extern private int EnumChildWindows(IntPtr hWndParent, EnumChildWindowsEvent lpEnumFunc, IntPtr lParam);
+
+		/// <summary>
+		/// 子ウィンドウを列挙し、各ウィンドウで callback を呼びます。
+		/// </summary>
+		static internal bool EnumChildWindowsStart(IntPtr window, EnumChildWindowsEvent callback, IntPtr lParam)
+		{
+			return (EnumChildWindows(window, callback, lParam) != 0);
+		}
+	}
 }

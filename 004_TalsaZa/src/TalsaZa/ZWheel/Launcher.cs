@@ -224,6 +224,25 @@ namespace TalsaZa.ZWheel
 		}
 
 		/// <summary>
+		/// ランチャを初期化します。文書は既に復元済みなので、ボタンはここで一度描画します。
+		/// </summary>
+		public Launcher()
+		{
+			try
+			{
+				InitializeComponent();
+				m_Balloon = new BalloonTip();
+				CreateButtons();
+				UpdateButtons();
+			}
+			catch
+			{
+				base.Dispose(true);
+				throw;
+			}
+		}
+
+		/// <summary>
 		/// 清除任何使用中的資源。
 		/// </summary>
 		protected override void Dispose( bool disposing )
@@ -453,7 +472,9 @@ namespace TalsaZa.ZWheel
 				// The balloon copies the form's opacity, so the tooltip matches the grid's
 				// transparency.
 				m_Balloon.Opacity = Opacity;
-				m_Balloon.Show(button,button.Module.GetPopupText());
+				// The tip's bottom edge goes to the button's top-left corner on the screen.
+				Point location = button.PointToScreen(Point.Empty);
+				m_Balloon.Show(button,button.Module.GetPopupText(),location.X,location.Y);
 			}
 		}
 		protected void btnLaunch_MouseLeave(object sender, System.EventArgs e)

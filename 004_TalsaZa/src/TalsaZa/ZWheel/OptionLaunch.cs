@@ -591,6 +591,104 @@ namespace TalsaZa.ZWheel
 		}
 
 
+		/// <summary>
+		/// The entry of the grid button's cell on the selected page, or null for an empty cell.
+		/// </summary>
+		private LaunchData GetButtonData(Button aButtonCtrl)
+		{
+			Point aPosition = (Point)aButtonCtrl.Tag;
+
+			return m_LaunchPages[this.tabButton.SelectedIndex][aPosition.X, aPosition.Y];
+		}
+
+		private void btnLaunch_Click(object sender, EventArgs e)
+		{
+			LaunchData aLaunchData = GetButtonData((Button)sender);
+			ModuleData aModuleData;
+
+			// The dialog edits a copy, so Cancel leaves the entry as it was.
+			if (aLaunchData != null)
+			{
+				aModuleData = new ModuleData();
+				aModuleData.CopyTo(aLaunchData.ModuleData);
+
+				if (m_ModuleInfos[aLaunchData.ModuleName].ShowSetupDialog(aModuleData) == true)
+				{
+					aLaunchData.ModuleData.CopyTo(aModuleData);
+					UpdatePanel();
+				}
+			}
+		}
+
+		private void btnLaunch_MouseMove(object sender, MouseEventArgs e)
+		{
+			Button aButtonCtrl = (Button)sender;
+			Point aPosition = (Point)aButtonCtrl.Tag;
+			int aPageNumber = this.tabButton.SelectedIndex;
+			LaunchData aLaunchData = GetButtonData(aButtonCtrl);
+			LaunchData aTargetData;
+			DragDropData aData;
+
+			// Only a left-button drag of a filled cell moves it.
+			if (e.Button == MouseButtons.Left && aLaunchData != null)
+			{
+				aData = new DragDropData();
+				aData.ButtonPage = aPageNumber;
+				aData.ButtonPosX = aPosition.X;
+				aData.ButtonPosY = aPosition.Y;
+
+				// After the drop aData holds the target page and cell. An entry already there
+				// takes the dragged entry's old cell, so the two swap.
+				if (this.DoDragDrop(aData, DragDropEffects.Move) == DragDropEffects.Move)
+				{
+					aTargetData = m_LaunchPages[aData.ButtonPage][aData.ButtonPosX, aData.ButtonPosY];
+					m_LaunchPages[aPageNumber][aPosition.X, aPosition.Y] = aTargetData;
+					m_LaunchPages[aData.ButtonPage][aData.ButtonPosX, aData.ButtonPosY] = aLaunchData;
+					UpdatePanel();
+				}
+			}
+		}
+
+		private void btnLaunch_DragOver(object sender, DragEventArgs e)
+		{
+			if (e.Data.GetDataPresent(typeof(DragDropData)))
+			{
+				e.Effect = e.AllowedEffect;
+			}
+			else
+			{
+				e.Effect = DragDropEffects.None;
+			}
+		}
+
+		private void btnLaunch_DragDrop(object sender, DragEventArgs e)
+		{
+			DragDropData aData = (DragDropData)e.Data.GetData(typeof(DragDropData));
+			Point aPosition = (Point)((Button)sender).Tag;
+
+			// The drag source reads the target back from the same object.
+			aData.ButtonPage = this.tabButton.SelectedIndex;
+			aData.ButtonPosX = aPosition.X;
+			aData.ButtonPosY = aPosition.Y;
+		}
+
+		private void cmsButton_Opening(object sender, System.ComponentModel.CancelEventArgs e)
+		{
+			// An empty cell has nothing to set or delete.
+			bool aFilled = (GetButtonData((Button)cmsButton.SourceControl) != null);
+
+			cmiUpdate.Enabled = aFilled;
+			cmiDelete.Enabled = aFilled;
+		}
+
+		private void cmiDelete_Click(object sender, EventArgs e)
+		{
+			Point aPosition = (Point)cmsButton.SourceControl.Tag;
+
+			m_LaunchPages[this.tabButton.SelectedIndex][aPosition.X, aPosition.Y] = null;
+			UpdatePanel();
+		}
+
 		private void btnLaunch_DragEnter(object sender, DragEventArgs e)
 		{
 		}

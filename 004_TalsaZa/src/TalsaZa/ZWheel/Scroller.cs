@@ -147,7 +147,7 @@ namespace TalsaZa.ZWheel {
                     m_ActionInfo.ScrollLineY = Math.Abs(m_ActionInfo.ScrollLineY);
 
                     // 動作がデフォルト？
-                    if (m_ActionInfo.ActionState == ScrollSetting.ActionType.Default) {
+                    if (m_ActionInfo.ActionState == ScrollSetting.ActionType.Auto) {
                         // スクロールバーが存在する？
                         if (m_TargetInfo.HxScrollInfo != null || m_TargetInfo.VxScrollInfo != null) {
                             // ユーザ定義スクロールを使用する
@@ -187,7 +187,7 @@ namespace TalsaZa.ZWheel {
                 }
             } catch (Exception ex) {
                 // 例外の処理
-                ZWheelApp.WinError(ZWheelApp.Resource.MsgErrFailedToEnumWindow, ex.Message);
+                ZWheelApp.WinError(ZWheelApp.CurrentResource.GetString("Msg.ErrFailedToEnumWindow"), ex.Message);
             }
         }
         /// <summary>
@@ -252,7 +252,7 @@ namespace TalsaZa.ZWheel {
                 }
             } catch (Exception ex) {
                 // 例外の処理
-                ZWheelApp.WinError(ZWheelApp.Resource.MsgErrFailedToScroll, ex.Message);
+                ZWheelApp.WinError(ZWheelApp.CurrentResource.GetString("Msg.ErrFailedToScroll"), ex.Message);
             }
         }
 

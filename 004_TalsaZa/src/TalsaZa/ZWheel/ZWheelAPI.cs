@@ -2,7 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
+using System.Diagnostics;
 using System.Runtime.InteropServices;        // For using Windows API
+using System.Text;
+using TalsaZa.ZWinAPI;
 
 namespace TalsaZa.ZWheel
 {
@@ -64,6 +67,188 @@ namespace TalsaZa.ZWheel
 
         [DllImport("user32.dll", CallingConvention = CallingConvention.StdCall, EntryPoint = "GetParent", ExactSpelling = true, SetLastError = true)]
         static extern private IntPtr GetParent(IntPtr hwnd);
+
+        private const int    GWL_STYLE          = -16;
+        private const int    WS_HSCROLL         = 0x00100000;
+        private const int    WS_VSCROLL         = 0x00200000;
+        private const int    SBS_VERT           = 0x0001;
+        private const int    SB_HORZ            = 0;
+        private const int    SB_VERT            = 1;
+        private const int    SB_CTL             = 2;
+        private const uint   SIF_ALL            = 0x0017;
+
+        [StructLayout(LayoutKind.Sequential)]
+        private struct POINT
+        {
+            public int X;
+            public int Y;
+        }
+
+        [StructLayout(LayoutKind.Sequential)]
+        private struct RECT
+        {
+            public int Left;
+            public int Top;
+            public int Right;
+            public int Bottom;
+        }
+
+        [StructLayout(LayoutKind.Sequential)]
+        private struct SCROLLINFO
+        {
+            public uint cbSize;
+            public uint fMask;
+            public int  nMin;
+            public int  nMax;
+            public uint nPage;
+            public int  nPos;
+            public int  nTrackPos;
+        }
+
+        [DllImport("user32.dll", CallingConvention = CallingConvention.StdCall, EntryPoint = "WindowFromPoint", ExactSpelling = true, SetLastError = true)]
+        static extern private IntPtr WindowFromPoint(POINT point);
+
+        [DllImport("user32.dll", CallingConvention = CallingConvention.StdCall, EntryPoint = "GetCursorPos", ExactSpelling = true, SetLastError = true)]
+        static extern private int GetCursorPos(out POINT point);
+
+        [DllImport("user32.dll", CallingConvention = CallingConvention.StdCall, EntryPoint = "GetWindowThreadProcessId", ExactSpelling = true, SetLastError = true)]
+        static extern private uint GetWindowThreadProcessId(IntPtr hwnd, out uint processId);
+
+        [DllImport("user32.dll", CallingConvention = CallingConvention.StdCall, EntryPoint = "GetClassNameW", ExactSpelling = true, SetLastError = true, CharSet = CharSet.Unicode)]
+        static extern private int GetClassNameW(IntPtr hwnd, StringBuilder className, int maxCount);
+
+        [DllImport("user32.dll", CallingConvention = CallingConvention.StdCall, EntryPoint = "GetWindowLongW", ExactSpelling = true, SetLastError = true)]
+        static extern private int GetWindowLongW(IntPtr hwnd, int index);
+
+        [DllImport("user32.dll", CallingConvention = CallingConvention.StdCall, EntryPoint = "GetScrollInfo", ExactSpelling = true, SetLastError = true)]
+        static extern private int GetScrollInfo(IntPtr hwnd, int bar, ref SCROLLINFO info);
+
+        [DllImport("user32.dll", CallingConvention = CallingConvention.StdCall, EntryPoint = "GetWindowRect", ExactSpelling = true, SetLastError = true)]
+        static extern private int GetWindowRect(IntPtr hwnd, out RECT rect);
+
+        public static IntPtr GetWindowFromPoint(Point cPoint)
+        {
+            POINT point;
+            point.X = cPoint.X;
+            point.Y = cPoint.Y;
+            return(WindowFromPoint(point));
+        }
+
+
+        public static Point GetCursorPosition()
+        {
+            POINT point;
+            GetCursorPos(out point);
+            return(new Point(point.X, point.Y));
+        }
+
+
+        public static string GetExecuteFilePath(IntPtr window)
+        {
+            uint processId;
+            GetWindowThreadProcessId(window, out processId);
+            // A window whose process is gone or cannot be read gives an empty path.
+            try
+            {
+                using(Process process = Process.GetProcessById((int)processId))
+                {
+                    return(process.MainModule.FileName);
+                }
+            }
+            catch(Exception)
+            {
+                return(String.Empty);
+            }
+        }
+
+
+        public static string GetWindowClassName(IntPtr window)
+        {
+            StringBuilder className = new StringBuilder(256);
+            GetClassNameW(window, className, className.Capacity);
+            return(className.ToString());
+        }
+
+
+        private static ScrollInfo GetScrollBarInfo(IntPtr window, int bar, ScrollType format, bool inhere)
+        {
+            ScrollInfo info = new ScrollInfo();
+            SCROLLINFO scroll = new SCROLLINFO();
+            scroll.cbSize = (uint)Marshal.SizeOf(typeof(SCROLLINFO));
+            scroll.fMask  = SIF_ALL;
+            // The values stay zero when the bar reports nothing.
+            GetScrollInfo(window, bar, ref scroll);
+            info.TargetScroll = window;
+            info.ScrollFormat = format;
+            info.InhereScroll = inhere;
+            info.Position     = scroll.nPos;
+            info.Minimum      = scroll.nMin;
+            info.Maximum      = scroll.nMax;
+            info.PageSize     = (int)scroll.nPage;
+            info.TrackPos     = scroll.nTrackPos;
+            return(info);
+        }
+
+
+        private static ScrollInfo GetScrollBarControl(IntPtr window)
+        {
+            ScrollType format = ((GetWindowLongW(window, GWL_STYLE) & SBS_VERT) != 0) ? ScrollType.Vert : ScrollType.Horz;
+            return(GetScrollBarInfo(window, SB_CTL, format, false));
+        }
+
+
+        public static TargetInfo GetTargetInfo(IntPtr window)
+        {
+            TargetInfo info = new TargetInfo();
+            info.TargetWindow = window;
+
+            // A scroll bar control itself
+            if(GetWindowClassName(window) == "ScrollBar")
+            {
+                ScrollInfo bar = GetScrollBarControl(window);
+                info.DirectScroll = true;
+                if(bar.ScrollFormat == ScrollType.Horz) info.HxScrollInfo = bar;
+                else                                     info.VxScrollInfo = bar;
+                return(info);
+            }
+
+            // Window with its own scroll bars
+            int style = GetWindowLongW(window, GWL_STYLE);
+            if((style & (WS_HSCROLL | WS_VSCROLL)) != 0)
+            {
+                info.InhereScroll = true;
+                if((style & WS_HSCROLL) != 0) info.HxScrollInfo = GetScrollBarInfo(window, SB_HORZ, ScrollType.Horz, true);
+                if((style & WS_VSCROLL) != 0) info.VxScrollInfo = GetScrollBarInfo(window, SB_VERT, ScrollType.Vert, true);
+                return(info);
+            }
+
+            // Scroll bar controls beside the window; the first of each axis is taken
+            IntPtr parent = GetParent(window);
+            if(parent != IntPtr.Zero)
+            {
+                foreach(IntPtr child in GetChildWindowList(parent))
+                {
+                    if(child != window && GetWindowClassName(child) == "ScrollBar")
+                    {
+                        ScrollInfo bar = GetScrollBarControl(child);
+                        if(bar.ScrollFormat == ScrollType.Horz && info.HxScrollInfo == null) info.HxScrollInfo = bar;
+                        if(bar.ScrollFormat == ScrollType.Vert && info.VxScrollInfo == null) info.VxScrollInfo = bar;
+                    }
+                }
+            }
+            return(info);
+        }
+
+
+        public static void HighlightingWindow(IntPtr window)
+        {
+            RECT rect;
+            // The reversible frame erases itself when drawn a second time over the same rectangle.
+            if(window != IntPtr.Zero && GetWindowRect(window, out rect) != 0)
+            {
+                ControlPaint.DrawReversibleFrame(Rectangle.FromLTRB(rect.Left, rect.Top, rect.Right, rect.Bottom), Color.Black, FrameStyle.Thick);
+            }
+        }
 
         public static IntPtr GetTopParentWindow(IntPtr window)
         {
@@ -323,15 +508,15 @@ namespace TalsaZa.ZWheel
                         // Calculate the times
                         if(msg == WM_VSCROLL)
                         {
-                            // Vertical scrolling uses sLineX and horizontal scrolling uses sLineY.
+                            // Vertical scrolling uses sLineY and horizontal scrolling uses sLineX.
                             // With integer division, a delta of 120 and a line count of 3 gives
                             // times = 3, and a delta of -40 with 2 lines gives 0, so a partial
                             // notch posts nothing.
-                            times = wDelta * sLineX / WHEEL_DELTA;
+                            times = wDelta * sLineY / WHEEL_DELTA;
                         }
                         else
                         {
-                            times = wDelta * sLineY / WHEEL_DELTA;
+                            times = wDelta * sLineX / WHEEL_DELTA;
                         }
 
                         // Calculate The UP or Down Scroll
@@ -352,11 +537,11 @@ namespace TalsaZa.ZWheel
                         // Calculate the times
                         if(msg == WM_VSCROLL)
                         {
-                            times = wDelta * sLineX / WHEEL_DELTA;
+                            times = wDelta * sLineY / WHEEL_DELTA;
                         }
                         else
                         {
-                            times = wDelta * sLineY / WHEEL_DELTA;
+                            times = wDelta * sLineX / WHEEL_DELTA;
                         }
 
                         // Calculate The Page Up or Page Down Scroll

@@ -4,6 +4,8 @@ using System.Xml.Serialization;
 using System.Runtime.InteropServices;                             //##### For using Windows API
 using System.Runtime.Serialization;							      //##### For using File Serializer
 using System.Runtime.Serialization.Formatters.Binary;             //##### For using File Serializer
+using System.Windows.Forms;
+using TalsaZa.ZWheel.Properties;
 
 namespace TalsaZa.ZWheel
 {
@@ -144,6 +146,30 @@ namespace TalsaZa.ZWheel
 			}
 		}
 		
+
+		/// <summary>
+		/// 常駐を開始し、タスクトレイの終了まで動作します。
+		/// </summary>
+		[STAThread]
+		static void Main()
+		{
+			ZWheelApp.CreateInstance();
+			using (ZWheelGUI zwGUI = new ZWheelGUI())
+			{
+				Application.Run();
+			}
+			ZWheelApp.DeleteInstance();
+		}
+
+
+		/// <summary>
+		/// エラーの内容をメッセージボックスに表示します。
+		/// </summary>
+		static public	void		WinError(string message, string detail)
+		{
+			MessageBox.Show(message + "\r\n\r\n" + detail, "ZWheel", MessageBoxButtons.OK, MessageBoxIcon.Error);
+		}
+
 
 		static public	ZWheelApp	CurrentInstance
 		{

@@ -189,7 +189,7 @@ namespace TalsaZa.ZWheel
                 case MouseHookMessage.MButtonUp:
                 case MouseHookMessage.XButtonUp:
                     //ドライバメッセージ
-                    e.HookCancel  = (cmSetting.ButtonInfos[e.WheelDelta].ButtonType != CommonSetting.ButtonType.None);
+                    e.HookCancel  = (cmSetting.ButtonInfos[e.WheelDelta].ButtonType != CommonSetting.ButtonType.Nothing);
                     break;
 
                 // Swallowing a move is decided synchronously because the hook needs its answer
@@ -254,7 +254,7 @@ namespace TalsaZa.ZWheel
                         if (e.Message == MouseHookMessage.MButtonDown || e.Message == MouseHookMessage.XButtonDown)
                         {
                             //ターゲットロケート情報を設定
-                            if (cmSetting.ButtonInfos[entryIdx].ButtonType != CommonSetting.ButtonType.None)
+                            if (cmSetting.ButtonInfos[entryIdx].ButtonType != CommonSetting.ButtonType.Nothing)
                             {
                                 //ボタンを取得
                                 btSetting = cmSetting.ButtonInfos[entryIdx];
@@ -581,13 +581,13 @@ namespace TalsaZa.ZWheel
 
                     //ウィンドウ情報を取得
                     tgInfo = ZWheelAPI.GetTargetInfo(hwMarch);
-                    // An app left at Standard is resolved once: with no scroll bar info it becomes
-                    // Normal, otherwise Custom, and the result is stored in the shared setting.
+                    // An app left at Auto is resolved here: with no scroll bar info it becomes
+                    // Normal, otherwise Custom, on the copy that GetActionInfo hands out.
                     actInfo = scSetting.GetActionInfo(szMarch, szClass);
                     if (tgInfo != null && actInfo != null)
                     {
                         //ステータス情報をチェック
-                        if (actInfo.ActionState == ScrollSetting.ActionType.Standard)
+                        if (actInfo.ActionState == ScrollSetting.ActionType.Auto)
                         {
                             if (tgInfo.HxScrollInfo == null &&
                                 tgInfo.VxScrollInfo == null)
@@ -815,7 +815,7 @@ namespace TalsaZa.ZWheel
                 actInfo = scSetting.GetActionInfo(szName, szCtrl);
 
                 //ウィンドウ情報をチェック
-                if (actInfo.ActionState == ScrollSetting.ActionType.Standard)
+                if (actInfo.ActionState == ScrollSetting.ActionType.Auto)
                 {
                     if (tgInfo.HxScrollInfo == null &&
                         tgInfo.VxScrollInfo == null)

@@ -35,11 +35,11 @@ namespace TalsaZa.ZWheel.Plugin
       ComponentResourceManager componentResourceManager = new ComponentResourceManager(typeof (WinTools));
       if (((Dictionary<string, object>) this.Data).ContainsKey("ToolType"))
         num = Convert.ToInt32(((Dictionary<string, object>) this.Data)["ToolType"]);
-      if (type == ImageType.Enter)
+      if (type == ImageType.MouseEnter)
         bitmap = (Bitmap) componentResourceManager.GetObject("Img.BtnEnter" + ((object) num).ToString());
-      else if (type == ImageType.Leave)
+      else if (type == ImageType.MouseLeave)
         bitmap = (Bitmap) componentResourceManager.GetObject("Img.BtnLeave" + ((object) num).ToString());
-      else if (type == ImageType.Click)
+      else if (type == ImageType.MouseClick)
         bitmap = (Bitmap) componentResourceManager.GetObject("Img.BtnClick" + ((object) num).ToString());
       return bitmap;
     }

@@ -5,9 +5,66 @@ namespace TalsaZa.ZWheel.Plugin
     using System.Drawing;
     using System.IO;
     using System.Runtime.InteropServices;
+    using System.Windows.Forms;
 
     public class ShortCutAttribute: ModuleInfoAttribute
     {
+        private const uint SHGFI_ICON = 0x0100;
+
+        /// <summary>
+        /// The icon at IcoIndex of IconFile when one is set, else the icon of ExecFile; null when
+        /// there is no icon.
+        /// </summary>
+        public override Bitmap GetButtonBitmap(ModuleData data)
+        {
+            string sIconFile = null;
+            string sExecFile = null;
+            int iIcoIndex = 0;
+            Bitmap bitmap = null;
+            if(data.ContainsKey("IconFile"))
+            {
+                sIconFile = Environment.ExpandEnvironmentVariables(Convert.ToString(data["IconFile"]));
+            }
+            if(data.ContainsKey("IcoIndex"))
+            {
+                iIcoIndex = Convert.ToInt32(data["IcoIndex"]);
+            }
+            if(data.ContainsKey("ExecFile"))
+            {
+                sExecFile = Environment.ExpandEnvironmentVariables(Convert.ToString(data["ExecFile"]));
+            }
+            unsafe
+            {
+                HICON__ *hIcon = null;
+                if(!String.IsNullOrEmpty(sIconFile))
+                {
+                    fixed(char *pFile = sIconFile)
+                    {
+                        NativeMethods.ExtractIconExW(pFile, iIcoIndex, &hIcon, null, 1);
+                    }
+                }
+                else if(!String.IsNullOrEmpty(sExecFile))
+                {
+                    _SHFILEINFOW info = new _SHFILEINFOW();
+                    fixed(char *pFile = sExecFile)
+                    {
+                        NativeMethods.SHGetFileInfoW(pFile, 0, &info, (uint)sizeof(_SHFILEINFOW), SHGFI_ICON);
+                    }
+                    hIcon = info.hIcon;
+                }
+                if(hIcon != null)
+                {
+                    // The bitmap is a copy, so the icon handle is released at once.
+                    using(Icon icon = Icon.FromHandle(new IntPtr(hIcon)))
+                    {
+                        bitmap = icon.ToBitmap();
+                    }
+                    NativeMethods.DestroyIcon(hIcon);
+                }
+            }
+            return bitmap;
+        }
+
 
         [return:MarshalAs(UnmanagedType.U1)]
         public override bool ShowSetupDialog(ModuleData data)

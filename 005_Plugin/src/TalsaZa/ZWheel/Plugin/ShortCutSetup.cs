@@ -117,6 +117,18 @@ namespace TalsaZa.ZWheel.Plugin
         }
 
         /// <summary>
+        /// 入力中の内容でアイコンの表示を更新します。
+        /// </summary>
+        protected void Control_Changed(object sender, EventArgs e)
+        {
+            ModuleData data = new ModuleData();
+            data["ExecFile"] = this.txtExecFile.Text;
+            data["IconFile"] = this.txtIconFile.Text;
+            data["IcoIndex"] = (int)this.numIcoIndex.Value;
+            this.picExecIcon.BackgroundImage = new ShortCutAttribute().GetButtonBitmap(data);
+        }
+
+        /// <summary>
         /// コマンドパス選択ボタンのイベントハンドラです。
         /// </summary>
         protected void btnExecFile_Click(object sender, EventArgs e)
