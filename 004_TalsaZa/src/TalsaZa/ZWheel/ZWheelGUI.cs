@@ -23,6 +23,11 @@ namespace TalsaZa.ZWheel
         private ApplicationContext m_HookInfo;
 
         /// <summary>
+        /// フックスレッド上の終了用フォームを定義します。
+		/// </summary>
+        private Form m_HookExit;
+
+        /// <summary>
         /// タスクトレイのGUIを定義します。
 		/// </summary>
         private TaskTray m_TaskTray;
@@ -121,9 +126,16 @@ namespace TalsaZa.ZWheel
             {
                 try
                 {                
-                     // ExitThread ends the hook thread's message loop; Join waits until both hooks
-                     // are removed before the popups they feed are disposed.
-                     m_HookInfo.ExitThread();
+                     // Under Mono ExitThread posts its quit to the context's MainForm, or else to
+                     // a window of the first GUI thread, so it runs on the hook thread with the
+                     // hidden form made there as MainForm; that ends the hook thread's loop. Join
+                     // waits until both hooks are removed before the popups they feed are disposed.
+                     while (m_HookExit == null) Thread.Sleep(1);
+                     m_HookExit.Invoke(new MethodInvoker(delegate
+                     {
+                         m_HookInfo.MainForm = m_HookExit;
+                         m_HookInfo.ExitThread();
+                     }));
                      m_HookMain.Join();
 
                      //NULL処理
@@ -151,7 +163,12 @@ namespace TalsaZa.ZWheel
             //メッセージループ
             using (MouseHook hkMouse = new MouseHook())
             using (KeyInHook hkKeyIn = new KeyInHook())
+            using (Form hkExit = new Form())
             {
+                //終了用フォーム（表示しない）
+                IntPtr hExit = hkExit.Handle;
+                m_HookExit = hkExit;
+
                 //イベント処理
                 hkMouse.HookNotify += new MouseHookEventHandler(this.MouseNotify);
                 // The hooks run their callbacks on this thread's message loop, so handlers stay
