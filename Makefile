@@ -16,7 +16,7 @@ $(BIN)/libshell32.so: stubs/shell32.c
 	mkdir -p $(BIN) && gcc -shared -fPIC -O2 -Wall -o $@ $< -ldl
 
 test: all
-	MONO_IOMAP=all LD_LIBRARY_PATH=$(BIN) mono $(XUNIT) $(BIN)/ZWheel.Tests.dll
+	MONO_IOMAP=all LD_LIBRARY_PATH=$(BIN) mono $(XUNIT) $(BIN)/ZWheel.Tests.dll -noshadow
 
 run: all
 	MONO_IOMAP=all LD_LIBRARY_PATH=$(BIN) mono $(BIN)/ZWheel.exe

@@ -111,8 +111,8 @@ namespace TalsaZa.ZWheel.Tests
             return method.Invoke(target, args);
         }
 
-        /// <summary>Runs action while a timer answers the modal dialog that it opens.</summary>
-        public static void AnswerDialog(Action action, DialogResult answer, Action<Form> fill = null)
+        /// <summary>Runs action while a timer hands the modal dialog that it opens to answer.</summary>
+        public static void AnswerDialog(Action action, Action<Form> answer)
         {
             Timer timer = new Timer();
             timer.Interval = 200;
@@ -122,8 +122,7 @@ namespace TalsaZa.ZWheel.Tests
                 if (dialog != null)
                 {
                     timer.Stop();
-                    if (fill != null) fill(dialog);
-                    dialog.DialogResult = answer;
+                    answer(dialog);
                 }
             };
             timer.Start();
