@@ -33,6 +33,12 @@ namespace TalsaZa.ZWheel.Tests
                 Assert.NotNull(centre.Image);
                 Assert.Null(cells[5, 2].Image);
 
+                // A page inserted before the selected one is shown empty; deleted, the entry is back.
+                Harness.Call(page, "btnInsert_Click", null, EventArgs.Empty);
+                Assert.Null(centre.Image);
+                Harness.Call(page, "btnDelete_Click", null, EventArgs.Empty);
+                Assert.NotNull(centre.Image);
+
                 // A drop writes the selected page and the cell into the dragged data.
                 Type dragType = typeof(OptionLaunch).GetNestedType("DragDropData", BindingFlags.NonPublic);
                 object drag = Activator.CreateInstance(dragType);

@@ -409,8 +409,8 @@ namespace TalsaZa.ZWheel
 		}
 
 		/// <summary>
-		/// Fires whenever SelectedIndex changes, including from the insert, delete, reorder and
-		/// drag-over handlers, so the grid follows the page.
+		/// Fires whenever SelectedIndex changes, including from the reorder and drag-over handlers,
+		/// so the grid follows the page; insert and delete may keep the index and redraw themselves.
 		/// </summary>
 		private void tabButton_Selected(object sender, TabControlEventArgs e)
 		{
@@ -436,6 +436,9 @@ namespace TalsaZa.ZWheel
 				{
 					this.tabButton.TabPages[aNumber].Text = String.Format("Page{0}", aNumber + 1);
 				}
+
+				// The selected index may not change, so the grid is redrawn here.
+				UpdatePanel();
 			}
 		}
 
@@ -457,6 +460,8 @@ namespace TalsaZa.ZWheel
 				{
 					this.tabButton.TabPages[aNumber].Text = String.Format("Page{0}", aNumber + 1);
 				}
+
+				UpdatePanel();
 			}
 		}
 
