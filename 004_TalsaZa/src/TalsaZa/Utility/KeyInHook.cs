@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using TalsaZa.ZWinAPI;
 
 namespace TalsaZa.Utility
 {
@@ -24,7 +23,7 @@ namespace TalsaZa.Utility
 	/// <summary>
 	/// 低レベルキーボードフック（WH_KEYBOARD_LL）
 	/// </summary>
-	internal class KeyInHook : IDisposable
+	internal class KeyInHook : LowLevelHook
 	{
 		private const Int32 WH_KEYBOARD_LL = 13;
 		private const Int32 WM_KEYDOWN     = 0x0100;
@@ -43,54 +42,33 @@ namespace TalsaZa.Utility
 		}
 
 		/// <summary>
-		/// フック中はデリゲートを参照し続けます。
-		/// </summary>
-		private WindowsAPI.HookHandler m_HookProc;
-		private IntPtr m_HookHandle;
-
-		/// <summary>
 		/// キー入力ごとに通知します。
 		/// </summary>
 		public event KeyInHookEventHandler HookNotify;
 
-		public KeyInHook()
+		public KeyInHook() : base(WH_KEYBOARD_LL)
 		{
-			m_HookProc = new WindowsAPI.HookHandler(this.HookProc);
-			m_HookHandle = WindowsAPI.SetWindowsHookExW(WH_KEYBOARD_LL, m_HookProc, Marshal.GetHINSTANCE(typeof(KeyInHook).Module), 0);
 		}
 
-		public void Dispose()
+		protected override Boolean Notify(IntPtr wParam, IntPtr lParam)
 		{
-			if (m_HookHandle != IntPtr.Zero)
+			KBDLLHOOKSTRUCT kbHook = (KBDLLHOOKSTRUCT)Marshal.PtrToStructure(lParam, typeof(KBDLLHOOKSTRUCT));
+			KeyInHookEventArgs e = new KeyInHookEventArgs();
+			switch (wParam.ToInt32())
 			{
-				WindowsAPI.UnhookWindowsHookEx(m_HookHandle);
-				m_HookHandle = IntPtr.Zero;
+				case WM_KEYDOWN:    e.Message = KeyInHookMessage.NormalKeyDown; break;
+				case WM_KEYUP:      e.Message = KeyInHookMessage.NormalKeyUp;   break;
+				case WM_SYSKEYDOWN: e.Message = KeyInHookMessage.SystemKeyDown; break;
+				case WM_SYSKEYUP:   e.Message = KeyInHookMessage.SystemKeyUp;   break;
 			}
-			m_HookProc = null;
-		}
+			e.KeyCode = (Keys)kbHook.VkCode;
 
-		private Int32 HookProc(Int32 code, IntPtr wParam, IntPtr lParam)
-		{
-			if (code >= 0)
+			KeyInHookEventHandler handler = HookNotify;
+			if (e.Message != KeyInHookMessage.None && handler != null)
 			{
-				KBDLLHOOKSTRUCT kbHook = (KBDLLHOOKSTRUCT)Marshal.PtrToStructure(lParam, typeof(KBDLLHOOKSTRUCT));
-				KeyInHookEventArgs e = new KeyInHookEventArgs();
-				switch (wParam.ToInt32())
-				{
-					case WM_KEYDOWN:    e.Message = KeyInHookMessage.NormalKeyDown; break;
-					case WM_KEYUP:      e.Message = KeyInHookMessage.NormalKeyUp;   break;
-					case WM_SYSKEYDOWN: e.Message = KeyInHookMessage.SystemKeyDown; break;
-					case WM_SYSKEYUP:   e.Message = KeyInHookMessage.SystemKeyUp;   break;
-				}
-				e.KeyCode = (Keys)kbHook.VkCode;
-
-				KeyInHookEventHandler handler = HookNotify;
-				if (e.Message != KeyInHookMessage.None && handler != null)
-				{
-					handler(this, e);
-				}
+				handler(this, e);
 			}
-			return WindowsAPI.CallNextHookEx(m_HookHandle, code, wParam, lParam);
+			return false;
 		}
 	}
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Runtime.InteropServices;
-using TalsaZa.ZWinAPI;
 
 namespace TalsaZa.Utility
 {
@@ -34,7 +33,7 @@ namespace TalsaZa.Utility
 	/// <summary>
 	/// 低レベルマウスフック（WH_MOUSE_LL）
 	/// </summary>
-	internal class MouseHook : IDisposable
+	internal class MouseHook : LowLevelHook
 	{
 		private const Int32 WH_MOUSE_LL      = 14;
 		private const Int32 WM_MOUSEMOVE     = 0x0200;
@@ -65,71 +64,46 @@ namespace TalsaZa.Utility
 		}
 
 		/// <summary>
-		/// フック中はデリゲートを参照し続けます。
-		/// </summary>
-		private WindowsAPI.HookHandler m_HookProc;
-		private IntPtr m_HookHandle;
-
-		/// <summary>
 		/// マウス入力ごとに通知します。
 		/// </summary>
 		public event MouseHookEventHandler HookNotify;
 
-		public MouseHook()
+		public MouseHook() : base(WH_MOUSE_LL)
 		{
-			m_HookProc = new WindowsAPI.HookHandler(this.HookProc);
-			m_HookHandle = WindowsAPI.SetWindowsHookExW(WH_MOUSE_LL, m_HookProc, Marshal.GetHINSTANCE(typeof(MouseHook).Module), 0);
 		}
 
-		public void Dispose()
+		protected override Boolean Notify(IntPtr wParam, IntPtr lParam)
 		{
-			if (m_HookHandle != IntPtr.Zero)
+			MSLLHOOKSTRUCT msHook = (MSLLHOOKSTRUCT)Marshal.PtrToStructure(lParam, typeof(MSLLHOOKSTRUCT));
+			MouseHookEventArgs e = new MouseHookEventArgs();
+			Int32 hiWord = (Int16)(msHook.MouseData >> 16);
+			switch (wParam.ToInt32())
 			{
-				WindowsAPI.UnhookWindowsHookEx(m_HookHandle);
-				m_HookHandle = IntPtr.Zero;
+				case WM_MOUSEMOVE:     e.Message = MouseHookMessage.MouseMove;   break;
+				case WM_MOUSEWHEEL:    e.Message = MouseHookMessage.MouseVWheel; e.WheelDelta = hiWord; break;
+				case WM_MOUSEHWHEEL:   e.Message = MouseHookMessage.MouseHWheel; e.WheelDelta = hiWord; break;
+				case WM_LBUTTONUP:     e.Message = MouseHookMessage.LButtonUp;   break;
+				case WM_LBUTTONDOWN:   e.Message = MouseHookMessage.LButtonDown; break;
+				case WM_LBUTTONDBLCLK: e.Message = MouseHookMessage.LButtonDBL;  break;
+				case WM_RBUTTONUP:     e.Message = MouseHookMessage.RButtonUp;   break;
+				case WM_RBUTTONDOWN:   e.Message = MouseHookMessage.RButtonDown; break;
+				case WM_RBUTTONDBLCLK: e.Message = MouseHookMessage.RButtonDBL;  break;
+				case WM_MBUTTONUP:     e.Message = MouseHookMessage.MButtonUp;   break;
+				case WM_MBUTTONDOWN:   e.Message = MouseHookMessage.MButtonDown; break;
+				case WM_MBUTTONDBLCLK: e.Message = MouseHookMessage.MButtonDBL;  break;
+				// XBUTTON1 と XBUTTON2 は上位ワードの 1 と 2 で、ボタン番号と同じです。
+				case WM_XBUTTONUP:     e.Message = MouseHookMessage.XButtonUp;   e.WheelDelta = hiWord; break;
+				case WM_XBUTTONDOWN:   e.Message = MouseHookMessage.XButtonDown; e.WheelDelta = hiWord; break;
+				case WM_XBUTTONDBLCLK: e.Message = MouseHookMessage.XButtonDBL;  e.WheelDelta = hiWord; break;
 			}
-			m_HookProc = null;
-		}
+			e.MousePoint = new Point(msHook.X, msHook.Y);
 
-		private Int32 HookProc(Int32 code, IntPtr wParam, IntPtr lParam)
-		{
-			if (code >= 0)
+			MouseHookEventHandler handler = HookNotify;
+			if (e.Message != MouseHookMessage.None && handler != null)
 			{
-				MSLLHOOKSTRUCT msHook = (MSLLHOOKSTRUCT)Marshal.PtrToStructure(lParam, typeof(MSLLHOOKSTRUCT));
-				MouseHookEventArgs e = new MouseHookEventArgs();
-				Int32 hiWord = (Int16)(msHook.MouseData >> 16);
-				switch (wParam.ToInt32())
-				{
-					case WM_MOUSEMOVE:     e.Message = MouseHookMessage.MouseMove;   break;
-					case WM_MOUSEWHEEL:    e.Message = MouseHookMessage.MouseVWheel; e.WheelDelta = hiWord; break;
-					case WM_MOUSEHWHEEL:   e.Message = MouseHookMessage.MouseHWheel; e.WheelDelta = hiWord; break;
-					case WM_LBUTTONUP:     e.Message = MouseHookMessage.LButtonUp;   break;
-					case WM_LBUTTONDOWN:   e.Message = MouseHookMessage.LButtonDown; break;
-					case WM_LBUTTONDBLCLK: e.Message = MouseHookMessage.LButtonDBL;  break;
-					case WM_RBUTTONUP:     e.Message = MouseHookMessage.RButtonUp;   break;
-					case WM_RBUTTONDOWN:   e.Message = MouseHookMessage.RButtonDown; break;
-					case WM_RBUTTONDBLCLK: e.Message = MouseHookMessage.RButtonDBL;  break;
-					case WM_MBUTTONUP:     e.Message = MouseHookMessage.MButtonUp;   break;
-					case WM_MBUTTONDOWN:   e.Message = MouseHookMessage.MButtonDown; break;
-					case WM_MBUTTONDBLCLK: e.Message = MouseHookMessage.MButtonDBL;  break;
-					// XBUTTON1 と XBUTTON2 は上位ワードの 1 と 2 で、ボタン番号と同じです。
-					case WM_XBUTTONUP:     e.Message = MouseHookMessage.XButtonUp;   e.WheelDelta = hiWord; break;
-					case WM_XBUTTONDOWN:   e.Message = MouseHookMessage.XButtonDown; e.WheelDelta = hiWord; break;
-					case WM_XBUTTONDBLCLK: e.Message = MouseHookMessage.XButtonDBL;  e.WheelDelta = hiWord; break;
-				}
-				e.MousePoint = new Point(msHook.X, msHook.Y);
-
-				MouseHookEventHandler handler = HookNotify;
-				if (e.Message != MouseHookMessage.None && handler != null)
-				{
-					handler(this, e);
-					if (e.HookCancel)
-					{
-						return 1;
-					}
-				}
+				handler(this, e);
 			}
-			return WindowsAPI.CallNextHookEx(m_HookHandle, code, wParam, lParam);
+			return e.HookCancel;
 		}
 	}
 }
