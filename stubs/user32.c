@@ -96,6 +96,17 @@ static int g_running;
 static Display *g_record_ctrl, *g_record_data;
 static XRecordContext g_context;
 static int g_xbutton[2];
+static pthread_cond_t g_enabled_cond = PTHREAD_COND_INITIALIZER;
+static int g_enabled;
+
+/* The context is enabled (or its thread has ended): stop_record may disable it from now on. */
+static void set_enabled(void)
+{
+    pthread_mutex_lock(&g_lock);
+    g_enabled = 1;
+    pthread_cond_signal(&g_enabled_cond);
+    pthread_mutex_unlock(&g_lock);
+}
 
 static uint32_t vk_from_keysym(KeySym sym)
 {
@@ -135,6 +146,8 @@ static uint32_t vk_from_keysym(KeySym sym)
 static void record_event(XPointer closure, XRecordInterceptData *data)
 {
     (void)closure;
+    if (data->category == XRecordStartOfData)
+        set_enabled();
     if (data->category == XRecordFromServer && data->data) {
         xEvent *ev = (xEvent *)data->data;
         int type = ev->u.u.type & 0x7F;
@@ -191,6 +204,7 @@ static void *record_thread(void *arg)
 {
     (void)arg;
     XRecordEnableContext(g_record_data, g_context, record_event, NULL);
+    set_enabled();
     return NULL;
 }
 
@@ -214,6 +228,11 @@ static int start_record(void)
         return 0;
     g_running = 1;
     pthread_create(&g_thread, NULL, record_thread, NULL);
+    /* a disable that reaches the server before the enable is lost, and the thread never ends */
+    pthread_mutex_lock(&g_lock);
+    while (!g_enabled)
+        pthread_cond_wait(&g_enabled_cond, &g_lock);
+    pthread_mutex_unlock(&g_lock);
     return 1;
 }
 
@@ -228,6 +247,7 @@ static void stop_record(void)
     XCloseDisplay(g_record_data);
     XCloseDisplay(g_record_ctrl);
     g_running = 0;
+    g_enabled = 0;
 }
 
 intptr_t SetWindowsHookExW(int idHook, HOOKPROC proc, void *hMod, uint32_t threadId)
