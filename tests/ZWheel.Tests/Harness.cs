@@ -4,6 +4,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using TalsaZa.Utility;
 using Xunit;
@@ -59,6 +60,27 @@ namespace TalsaZa.ZWheel.Tests
             action();
             Application.DoEvents();
             return File.Exists(Log) ? File.ReadAllLines(Log).Skip(before).ToArray() : new string[0];
+        }
+
+        [DllImport("libX11.so.6")]
+        private static extern IntPtr XOpenDisplay(IntPtr name);
+        [DllImport("libX11.so.6")]
+        private static extern byte XKeysymToKeycode(IntPtr display, IntPtr keysym);
+        [DllImport("libX11.so.6")]
+        private static extern int XSync(IntPtr display, bool discard);
+        [DllImport("libXtst.so.6")]
+        private static extern int XTestFakeKeyEvent(IntPtr display, uint keycode, bool press, IntPtr delay);
+        private static IntPtr s_Display;
+
+        /// <summary>Presses or releases the left Ctrl key on the X display, as the keyboard would.</summary>
+        public static void PressControl(bool press)
+        {
+            if (s_Display == IntPtr.Zero)
+            {
+                s_Display = XOpenDisplay(IntPtr.Zero);
+            }
+            XTestFakeKeyEvent(s_Display, XKeysymToKeycode(s_Display, (IntPtr)0xffe3), press, IntPtr.Zero);
+            XSync(s_Display, false);
         }
 
         public static string Hex(long value)

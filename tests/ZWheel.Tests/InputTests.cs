@@ -66,6 +66,21 @@ namespace TalsaZa.ZWheel.Tests
             Assert.Equal(2, lines.Count(l => l == post + " 0x115 0x1 0x0"));
             lines = Harness.Logged(() => m_GUI.Queue(MouseHookMessage.MouseHWheel, m_Point, 120));
             Assert.Equal(5, lines.Count(l => l == post + " 0x114 0x1 0x0"));
+
+            // With Ctrl held a page a notch; a line count that gives no step posts no page.
+            Harness.PressControl(true);
+            try
+            {
+                lines = Harness.Logged(() => m_GUI.Queue(MouseHookMessage.MouseVWheel, m_Point, -120));
+                Assert.Equal(new[] { post + " 0x115 0x3 0x0" }, lines.Where(l => l.StartsWith(post)).ToArray());
+                rule.ScrollLineY = 0;
+                lines = Harness.Logged(() => m_GUI.Queue(MouseHookMessage.MouseVWheel, m_Point, 120));
+                Assert.DoesNotContain(lines, l => l.StartsWith(post));
+            }
+            finally
+            {
+                Harness.PressControl(false);
+            }
         }
 
         [Fact]

@@ -82,6 +82,13 @@ namespace TalsaZa.ZWheel.Tests
                 Assert.Null(centre.Image);
                 page.SaveSetting();
                 Assert.Empty(doc.LaunchSetting.LaunchInfos);
+
+                // Loaded again after the stored layout changed, the grid holds that layout alone.
+                doc.LaunchSetting.LaunchInfos.Add(new LaunchSetting.LaunchSite(), entry);
+                page.LoadSetting();
+                doc.LaunchSetting.LaunchInfos.Clear();
+                page.LoadSetting();
+                Assert.Null(centre.Image);
             }
         }
     }

@@ -163,7 +163,10 @@ namespace TalsaZa.ZWheel
             gpSys = (GraphicsPath)this.GetGraphPath();
 
             //リージョンを生成
+            Region rgOld = this.Region;
             this.Region = new System.Drawing.Region(gpSys);
+            gpSys.Dispose();
+            if (rgOld != null) rgOld.Dispose();
         }
 
         /// <summary>
@@ -186,6 +189,8 @@ namespace TalsaZa.ZWheel
 
             //描画
             e.Graphics.DrawPath(pnBase, gpSys);
+            pnBase.Dispose();
+            gpSys.Dispose();
         }
 
         /// <summary>

@@ -102,6 +102,7 @@ namespace TalsaZa.ZWheel
 					transy = Image.Height - (Image.Height + fimage.Height)/2;
 					graphics.DrawImage(fimage, transx,transy,fimage.Width,fimage.Height);
 				}
+				graphics.Dispose();
                 this.Refresh();
 			}
 			public event MouseEventHandler EnterButton;

@@ -135,6 +135,7 @@ namespace TalsaZa.ZWheel
 			aSetting = ZWheelApp.CurrentDocument.LaunchSetting;
 
 			tabButton.TabPages.Clear();
+			m_LaunchPages.Clear();
 
 			// One LaunchPage and one tab are created per page, so tab index and page index match.
 			// Every page handler below keeps the two in step.
@@ -321,6 +322,7 @@ namespace TalsaZa.ZWheel
 				}
 			}}
 			finally { if (aTypeEnumerator != null) aTypeEnumerator.Dispose(); }
+			aGraphics.Dispose();
 
 			this.lstModule.TileSize = aTileSize;
 
@@ -454,7 +456,8 @@ namespace TalsaZa.ZWheel
 				m_LaunchPages.RemoveAt(aDelete);
 
 				this.tabButton.TabPages.RemoveAt(aDelete);
-				this.tabButton.SelectedIndex = aDelete;
+				// The last page deleted, its left neighbour is selected.
+				this.tabButton.SelectedIndex = Math.Min(aDelete, aSelect - 2);
 
 				for (aNumber = 0; aNumber < aSelect - 1; aNumber++)
 				{

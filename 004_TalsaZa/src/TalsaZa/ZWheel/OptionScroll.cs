@@ -580,10 +580,10 @@ namespace TalsaZa.ZWheel
 				this.timDrawRect.Enabled = true;
 				
 				// The drag cursor is built from resource bytes. It is only set for this press, and
-				// picSearch_Capture restores Arrow afterwards.
+				// picSearch_Capture restores Arrow and releases it afterwards.
 				byte[] array = ZWheelApp.CurrentResource.GetObject("Cur.WinSerach") as byte[];
 				using (var ms = new System.IO.MemoryStream(array)) {
-					Cursor.Current = new Cursor(ms);
+					Cursor.Current = this.m_SearchCursor = new Cursor(ms);
 					this.picSearch.Image = ZWheelApp.CurrentResource.GetBitmap("Img.WinBlank");
 				}
 			}
@@ -641,6 +641,8 @@ namespace TalsaZa.ZWheel
 			}
 			
 			Cursor.Current = Cursors.Arrow;
+			if (this.m_SearchCursor != null) this.m_SearchCursor.Dispose();
+			this.m_SearchCursor = null;
 			this.picSearch.Image = ZWheelApp.CurrentResource.GetBitmap("Img.WinCross");
 		}
 		
@@ -667,7 +669,7 @@ namespace TalsaZa.ZWheel
 			switch (e.ColumnIndex) {
 				case 0:			// 実行ファイル名
 				case 1:			// ウィンドウクラス名
-					cell.Value = ((String)value).Trim();
+					cell.Value = Convert.ToString(value).Trim();
 					break;
 				
 				case 2:			// 動作
@@ -682,8 +684,9 @@ namespace TalsaZa.ZWheel
 				case 5:			// 行数(X)
 				case 6:			// 行数(Y)
 					// Clamps to -128..128, the same range as the numeric boxes. Text that does not
-					// parse becomes 0. For example, "300" becomes "128" and "abc" becomes "0".
-					String str = ((String)value).Trim();
+					// parse, or a cleared cell, becomes 0. For example, "300" becomes "128" and "abc"
+					// becomes "0".
+					String str = Convert.ToString(value).Trim();
 					int x = 0;
 					Int32.TryParse(str, out x);
 					if (x < -128) x = -128;
@@ -816,6 +819,9 @@ namespace TalsaZa.ZWheel
 		
 		/// <summary>現在ハイライトしているウィンドウ</summary>
 		protected IntPtr m_HighlightWindow;
+		
+		/// <summary>ウィンドウ捜索中のカーソル</summary>
+		protected Cursor m_SearchCursor;
 		
 		#endregion
 

@@ -252,6 +252,9 @@ namespace TalsaZa.ZWheel {
                 }
             } catch (Exception ex) {
                 // 例外の処理
+                // The timer stops before the message, so a failing scroll is reported once; it
+                // starts again when the overlay is shown again.
+                timScroll.Stop();
                 ZWheelApp.WinError(ZWheelApp.CurrentResource.GetString("Msg.ErrFailedToScroll"), ex.Message);
             }
         }

@@ -20,10 +20,10 @@ namespace TalsaZa.ZWheel {
                 InitializeComponent();
 
                 // 画面右下に配置する
-                this.Left = Screen.PrimaryScreen.WorkingArea.Width - Size.Width;
+                this.Left = Screen.PrimaryScreen.WorkingArea.Right - Size.Width;
                 // InitializeComponent must run first so that Size is set. The window's
-                // bottom-right corner is placed at the working area's width and height.
-                this.Top = Screen.PrimaryScreen.WorkingArea.Height - Size.Height;
+                // bottom-right corner is placed at the working area's bottom-right corner.
+                this.Top = Screen.PrimaryScreen.WorkingArea.Bottom - Size.Height;
             } catch {
                 Dispose(true);
                 throw;

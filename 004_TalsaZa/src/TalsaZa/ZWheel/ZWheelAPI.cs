@@ -547,8 +547,11 @@ namespace TalsaZa.ZWheel
                         // Calculate The Page Up or Page Down Scroll
                         unt = (times > 0) ? (SB_PAGEUP) : (SB_PAGEDOWN);
 
-                        // Toggle Event
-                        PostMessageW(hwnd, (uint)msg, new UIntPtr((uint)unt), scrl);
+                        // Toggle Event (as without Ctrl, a zero step count posts nothing)
+                        if(times != 0)
+                        {
+                            PostMessageW(hwnd, (uint)msg, new UIntPtr((uint)unt), scrl);
+                        }
                         SendMessage(hwnd, WM_NULL, UIntPtr.Zero, IntPtr.Zero);
                     }
                     status = true;
