@@ -161,15 +161,27 @@ namespace TalsaZa.ZWheel.Plugin
                     // comparing the full path case-insensitively, so a same-named program
                     // elsewhere is not matched.
                     string sProcName = Path.GetFileNameWithoutExtension(sOriginFile);
-                    foreach(Process run in Process.GetProcessesByName(sProcName))
+                    Process[] procList = Process.GetProcessesByName(sProcName);
+                    foreach(Process run in procList)
                     {
-                        // Processes without a main window are skipped; the first matching one
+                        // Processes without a main window are skipped, and so are those whose
+                        // module cannot be read (elevated, other bitness); the first matching one
                         // wins.
-                        if((run.MainWindowHandle != IntPtr.Zero) && String.Compare(run.MainModule.FileName, sOriginFile, true) == 0)
+                        try
                         {
-                            hwndFind = run.MainWindowHandle;
-                            break;
+                            if((run.MainWindowHandle != IntPtr.Zero) && String.Compare(run.MainModule.FileName, sOriginFile, true) == 0)
+                            {
+                                hwndFind = run.MainWindowHandle;
+                                break;
+                            }
                         }
+                        catch(System.ComponentModel.Win32Exception)
+                        {
+                        }
+                    }
+                    foreach(Process run in procList)
+                    {
+                        run.Dispose();
                     }
                 }
                 if(hwndFind != IntPtr.Zero)
