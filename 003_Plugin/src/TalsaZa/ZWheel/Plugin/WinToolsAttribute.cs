@@ -25,8 +25,12 @@ namespace TalsaZa.ZWheel.Plugin
 			bitmap = (Bitmap)resources.GetObject("Img.BtnEnter" + ToolTypeIndex);
 			if (bitmap != null)
 			{
-				// Scaled to 16x16 for the button list; a missing image stays null.
-				bitmap = new Bitmap(bitmap, new Size(0x10, 0x10));
+				// Scaled to 16x16 for the button list, the full-size image released; a missing
+				// image stays null.
+				using (Bitmap source = bitmap)
+				{
+					bitmap = new Bitmap(source, new Size(0x10, 0x10));
+				}
 			}
 			return bitmap;
 		}
