@@ -178,7 +178,7 @@ namespace TalsaZa.ZWheel.Tests
             e.Message = message;
             e.MousePoint = point;
             e.WheelDelta = delta;
-            MosueQueues(this, e);
+            MouseQueues(this, e);
             Application.DoEvents();
         }
 

@@ -18,7 +18,7 @@ namespace TalsaZa.ZWheel.Tests
             Assert.Equal("標準動作", resource.GetString("OptionBasics.ButtonInfo.Standard"));
             Assert.NotEmpty(resource.GetString("Msg.ErrFailedToEnumWindow"));
             Assert.NotEmpty(resource.GetString("Msg.ErrFailedToScroll"));
-            using (new Cursor(new MemoryStream((byte[])resource.GetObject("Cur.WinSerach"))))
+            using (new Cursor(new MemoryStream((byte[])resource.GetObject("Cur.WinSearch"))))
             using (TaskTray tray = new TaskTray())
             using (Option option = new Option())
             using (Status status = new Status())

@@ -581,7 +581,7 @@ namespace TalsaZa.ZWheel
 				
 				// The drag cursor is built from resource bytes. It is only set for this press, and
 				// picSearch_Capture restores Arrow and releases it afterwards.
-				byte[] array = ZWheelApp.CurrentResource.GetObject("Cur.WinSerach") as byte[];
+				byte[] array = ZWheelApp.CurrentResource.GetObject("Cur.WinSearch") as byte[];
 				using (var ms = new System.IO.MemoryStream(array)) {
 					Cursor.Current = this.m_SearchCursor = new Cursor(ms);
 					this.picSearch.Image = ZWheelApp.CurrentResource.GetBitmap("Img.WinBlank");

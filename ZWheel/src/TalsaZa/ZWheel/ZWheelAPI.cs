@@ -290,7 +290,7 @@ namespace TalsaZa.ZWheel
         }
 
 
-        public static void DislpayPopupWindow(IntPtr window)
+        public static void DisplayPopupWindow(IntPtr window)
         {
             // SW_SHOWNOACTIVATE and SWP_NOACTIVATE together keep focus in whatever window the user
             // is working in.
@@ -368,7 +368,7 @@ namespace TalsaZa.ZWheel
         };
 
 
-        public static bool NormalScroll(Point cPoint, ScrollType wStyle, int wDelta, TargetInfo twInfo, bool sFilpX, bool sFilpY)
+        public static bool NormalScroll(Point cPoint, ScrollType wStyle, int wDelta, TargetInfo twInfo, bool sFlipX, bool sFlipY)
         {
             uint   msg;
             int    dlt;
@@ -390,13 +390,13 @@ namespace TalsaZa.ZWheel
                 {
                     // For Windows Parameter
                     msg = WM_MOUSEHWHEEL;
-                    dlt = (!sFilpX) ? (wDelta) : (-wDelta);
+                    dlt = (!sFlipX) ? (wDelta) : (-wDelta);
                 }
                 else if(wStyle == ScrollType.Vert)
                 {
                     // For Windows Parameter
                     msg = WM_MOUSEWHEEL;
-                    dlt = (!sFilpY) ? (wDelta) : (-wDelta);
+                    dlt = (!sFlipY) ? (wDelta) : (-wDelta);
                 }
 
                 // For Windows Parameter

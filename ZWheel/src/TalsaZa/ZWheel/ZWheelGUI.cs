@@ -227,14 +227,14 @@ namespace TalsaZa.ZWheel
 
             //非同期呼出し
             this.BeginInvoke(
-                new MouseHookEventHandler(this.MosueQueues), new Object []{sender, e}
+                new MouseHookEventHandler(this.MouseQueues), new Object []{sender, e}
             );
         }
 
         /// <summary>
         /// マウス入力を受け付けます。
         /// </summary>
-        protected virtual void MosueQueues (Object sender, MouseHookEventArgs e)
+        protected virtual void MouseQueues (Object sender, MouseHookEventArgs e)
         {
             //各種情報
             CommonSetting          cmSetting = null;
@@ -332,12 +332,12 @@ namespace TalsaZa.ZWheel
                         if (m_Launcher.Visible)
                         {
                             //ランチャのハンドルを取得
-                            IntPtr hLunch = m_Launcher.Handle;
+                            IntPtr hLaunch = m_Launcher.Handle;
                             // A click inside the popup or any of its child windows leaves it open.
-                            IntPtr cPoint = ZWheelAPI.GetWindowFromPoint(e.MousePoint);
+                            IntPtr hPoint = ZWheelAPI.GetWindowFromPoint(e.MousePoint);
 
                             //マウス座標とランチャ解放
-                            if (!ZWheelAPI.IsInternalWindow(hLunch, cPoint))
+                            if (!ZWheelAPI.IsInternalWindow(hLaunch, hPoint))
                             {
                                 this.ShowLauncher(false);
                             }
@@ -348,10 +348,10 @@ namespace TalsaZa.ZWheel
                         {
                             //スクローラのハンドルを取得
                             IntPtr hScroll = m_Scroller.Handle;
-                            IntPtr cPoint = ZWheelAPI.GetWindowFromPoint(e.MousePoint);
+                            IntPtr hPoint = ZWheelAPI.GetWindowFromPoint(e.MousePoint);
 
                             //マウス座標とランチャ解放
-                            if (!ZWheelAPI.IsInternalWindow(hScroll, cPoint))
+                            if (!ZWheelAPI.IsInternalWindow(hScroll, hPoint))
                             {
                                 this.ShowScroller(false);
                             }
@@ -553,17 +553,17 @@ namespace TalsaZa.ZWheel
             ZWheelAPI.TargetInfo         tgInfo    = null;
 
             //ステータス情報
-            IntPtr hwMarch = IntPtr.Zero;
+            IntPtr hwPoint = IntPtr.Zero;
 
-            String szMarch = null;
+            String szExecute = null;
             String szClass = null;
-            String szStrig = null;
-            String szInfor = null;
+            String szAction = null;
+            String szStatus = null;
 
             String szHticks = null;
             String szVticks = null;
 
-            String szStote = null;
+            String szScroll = null;
 
             //XY座標情報
             String szBaseX = null;
@@ -571,8 +571,8 @@ namespace TalsaZa.ZWheel
 
             //NULL処理
             scSetting = ZWheelApp.CurrentDocument.ScrollSetting;
-            szStrig   = szInfor  = null;
-            szMarch   = szClass  = null;
+            szAction  = szStatus = null;
+            szExecute = szClass  = null;
             tgInfo    = null;
             actInfo   = null;
 
@@ -580,27 +580,27 @@ namespace TalsaZa.ZWheel
             if (m_TaskTray.StatusVisible)
             {
                 //タスクトレイのステータス情報を更新
-                szInfor = String.Empty;
+                szStatus = String.Empty;
 
                 //マウス座標のウィンドウを取得
                 Point cpPoint = ZWheelAPI.GetCursorPosition();
-                hwMarch = ZWheelAPI.GetWindowFromPoint(cpPoint);
+                hwPoint = ZWheelAPI.GetWindowFromPoint(cpPoint);
 
                 //カーソル上にウィンドウ表示時
-                if (hwMarch != IntPtr.Zero)
+                if (hwPoint != IntPtr.Zero)
                 {
                     //実行ファイル名を取得
-                    szMarch = System.IO.Path.GetFileName(ZWheelAPI.GetExecuteFilePath(hwMarch));
-                    szClass = ZWheelAPI.GetWindowClassName(hwMarch);
+                    szExecute = System.IO.Path.GetFileName(ZWheelAPI.GetExecuteFilePath(hwPoint));
+                    szClass = ZWheelAPI.GetWindowClassName(hwPoint);
 
                     //動作情報を取得
-                    szStrig = String.Empty;
+                    szAction = String.Empty;
 
                     //ウィンドウ情報を取得
-                    tgInfo = ZWheelAPI.GetTargetInfo(hwMarch);
+                    tgInfo = ZWheelAPI.GetTargetInfo(hwPoint);
                     // An app left at Auto is resolved here: with no scroll bar info it becomes
                     // Normal, otherwise Custom, on the copy that GetActionInfo hands out.
-                    actInfo = scSetting.GetActionInfo(szMarch, szClass);
+                    actInfo = scSetting.GetActionInfo(szExecute, szClass);
                     if (tgInfo != null && actInfo != null)
                     {
                         //ステータス情報をチェック
@@ -623,35 +623,35 @@ namespace TalsaZa.ZWheel
                             //ステータス文字列
                              szBaseX = (actInfo.ScrollFlipX ? "逆" : "正");
                              szBaseY = (actInfo.ScrollFlipY ? "逆" : "正");
-                            szStrig = String.Format("標準スクロール: X={0}, Y={1}", szBaseX, szBaseY);
+                            szAction = String.Format("標準スクロール: X={0}, Y={1}", szBaseX, szBaseY);
                         }
                         else if (actInfo.ActionState == ScrollSetting.ActionType.Custom)
                         {
                             //ステータス文字列
-                               szStote = "なし";
+                               szScroll = "なし";
                             // The scroll mode checks direct, then contained, then adjacent scroll
                             // bars, in that order of priority.
-                            if (tgInfo.DirectScroll)   szStote = "直接";
-                            else if (tgInfo.InhereScroll)   szStote = "内包";
+                            if (tgInfo.DirectScroll)   szScroll = "直接";
+                            else if (tgInfo.InhereScroll)   szScroll = "内包";
                             else if (tgInfo.HxScrollInfo != null ||
-                                tgInfo.VxScrollInfo != null) szStote = "隣接";
+                                tgInfo.VxScrollInfo != null) szScroll = "隣接";
 
                                  // An axis with no scroll bar info shows 0 lines instead of its
                                  // configured count.
                                  szHticks = (tgInfo.HxScrollInfo != null ? actInfo.ScrollLineX.ToString() : "0");
                                  szVticks = (tgInfo.VxScrollInfo != null ? actInfo.ScrollLineY.ToString() : "0");
-                            szStrig = String.Format("特殊スクロール({0}): X={1}, Y={2}", szStote, szHticks, szVticks);
+                            szAction = String.Format("特殊スクロール({0}): X={1}, Y={2}", szScroll, szHticks, szVticks);
                         }
                     }
 
 
                     //情報を更新
-                    szInfor = String.Format("【位置】 {0}, {1}\r\n【対象】 {2} [{3}]\r\n【動作】 {4}\r\n",
-                              cpPoint.X, cpPoint.Y, szMarch, szClass, szStrig);
+                    szStatus = String.Format("【位置】 {0}, {1}\r\n【対象】 {2} [{3}]\r\n【動作】 {4}\r\n",
+                              cpPoint.X, cpPoint.Y, szExecute, szClass, szAction);
                 }
 
                 //ステータスを更新
-                m_TaskTray.StatusContent = szInfor;
+                m_TaskTray.StatusContent = szStatus;
             }
         }
 
@@ -674,7 +674,7 @@ namespace TalsaZa.ZWheel
                     //クリック位置設定
                     m_Launcher.Left = (m_TargetLocate.X - (m_Launcher.Width / 2));
                     m_Launcher.Top  = (m_TargetLocate.Y - (m_Launcher.Height / 2));
-                    ZWheelAPI.DislpayPopupWindow(m_Launcher.Handle);
+                    ZWheelAPI.DisplayPopupWindow(m_Launcher.Handle);
                     m_Launcher.Visible = true;
 
                     //再描画
@@ -707,7 +707,7 @@ namespace TalsaZa.ZWheel
                     //クリック位置設定
                     m_Scroller.Left = (m_TargetLocate.X - (m_Scroller.Width / 2));
                     m_Scroller.Top  = (m_TargetLocate.Y - (m_Scroller.Height / 2));
-                    ZWheelAPI.DislpayPopupWindow(m_Scroller.Handle);
+                    ZWheelAPI.DisplayPopupWindow(m_Scroller.Handle);
                     m_Scroller.Visible = true;
                 }
                 else

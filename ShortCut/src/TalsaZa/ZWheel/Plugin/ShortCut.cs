@@ -124,7 +124,7 @@ namespace TalsaZa.ZWheel.Plugin
             {
                 string sExecFile = null;
                 string sExecArgs = null;
-                string sExecWath = null;
+                string sWorkPath = null;
                 if(Data.ContainsKey("ExecFile"))
                 {
                     sExecFile = Convert.ToString(Data["ExecFile"]);
@@ -140,9 +140,9 @@ namespace TalsaZa.ZWheel.Plugin
                 }
                 if(Data.ContainsKey("WorkPath"))
                 {
-                    sExecWath = Convert.ToString(Data["WorkPath"]);
-                    sExecWath = Environment.ExpandEnvironmentVariables(sExecWath);
-                    proc.StartInfo.WorkingDirectory = sExecWath;
+                    sWorkPath = Convert.ToString(Data["WorkPath"]);
+                    sWorkPath = Environment.ExpandEnvironmentVariables(sWorkPath);
+                    proc.StartInfo.WorkingDirectory = sWorkPath;
                 }
                 if(Data.ContainsKey("WinStyle"))
                 {
