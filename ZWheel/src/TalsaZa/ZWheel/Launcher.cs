@@ -106,33 +106,30 @@ namespace TalsaZa.ZWheel
                 this.Refresh();
 			}
 			public event MouseEventHandler EnterButton;
-			protected void raise_EnterButton(object value0, System.Windows.Forms.MouseEventArgs value1)
+			protected void RaiseEnterButton(object sender, System.Windows.Forms.MouseEventArgs e)
 			{
-				MouseEventHandler eh = null;
-				eh = this.EnterButton;
+				MouseEventHandler eh = this.EnterButton;
 				if (eh != null)
 				{
-					eh(value0, value1);
+					eh(sender, e);
 				}
 			}
 			public event MouseEventHandler LeaveButton;
-			protected void raise_LeaveButton(object value0, System.Windows.Forms.MouseEventArgs value1)
+			protected void RaiseLeaveButton(object sender, System.Windows.Forms.MouseEventArgs e)
 			{
-				MouseEventHandler eh = null;
-				eh = this.LeaveButton;
+				MouseEventHandler eh = this.LeaveButton;
 				if (eh != null)
 				{
-					eh(value0, value1);
+					eh(sender, e);
 				}
 			}
 			public event MouseEventHandler ExecCommand;
-			protected void raise_ExecCommand(object value0, System.Windows.Forms.MouseEventArgs value1)
+			protected void RaiseExecCommand(object sender, System.Windows.Forms.MouseEventArgs e)
 			{
-				MouseEventHandler eh = null;
-				eh = this.ExecCommand;
+				MouseEventHandler eh = this.ExecCommand;
 				if (eh != null)
 				{
-					eh(value0, value1);
+					eh(sender, e);
 				}
 			}
 			protected override void OnMouseEnter(EventArgs e)
@@ -158,7 +155,7 @@ namespace TalsaZa.ZWheel
 				if(m_MouseState != null && Module != null)
 				{
 					PaintPicture(ImageType.MouseEnter);
-					raise_ExecCommand(this,m_MouseState);
+					RaiseExecCommand(this,m_MouseState);
 				}
 			}
 			protected override void OnMouseDown(MouseEventArgs e)
@@ -173,7 +170,7 @@ namespace TalsaZa.ZWheel
 					if(Module != null)
 					{
 						PaintPicture(ImageType.MouseClick);
-						raise_EnterButton(this,m_MouseState);
+						RaiseEnterButton(this,m_MouseState);
 					}
 				}
 			}
@@ -215,7 +212,7 @@ namespace TalsaZa.ZWheel
 					if(Module != null)
 					{
 						PaintPicture(ImageType.MouseEnter);
-						raise_LeaveButton(this,m_MouseState);
+						RaiseLeaveButton(this,m_MouseState);
 					}
 					// Clearing the state here is what lets the next OnMouseDown start a new
 					// gesture.

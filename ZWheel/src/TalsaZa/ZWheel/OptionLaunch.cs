@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Runtime.InteropServices;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -75,12 +74,10 @@ namespace TalsaZa.ZWheel
 
 		}
 
-		[System.Reflection.DefaultMember("Item")]
 		protected class ModuleInfoCollection : System.Collections.Generic.Dictionary<string, ModuleInfoAttribute>
 		{
 		}
 
-		[System.Reflection.DefaultMember("Item")]
 		protected class LaunchPageCollection : System.Collections.Generic.List<LaunchPage>
 		{
 		}
@@ -122,7 +119,6 @@ namespace TalsaZa.ZWheel
 			}
 		}
 
-		[return: MarshalAs(UnmanagedType.U1)]
 		public bool LoadSetting()
 		{
 			int aNumberY;
@@ -170,7 +166,6 @@ namespace TalsaZa.ZWheel
 			return true;
 		}
 
-		[return: MarshalAs(UnmanagedType.U1)]
 		public bool SaveSetting()
 		{
 			LaunchSetting aSetting = null;
@@ -260,10 +255,8 @@ namespace TalsaZa.ZWheel
 			// Used only to measure text so the tiles can be widened.
 			aGraphics = Graphics.FromHwnd(this.lstModule.Handle);
 
-			IEnumerator<Type> aTypeEnumerator = aAttribFunction.GetEnumerator();
-			try { while (aTypeEnumerator.MoveNext()) {
-				Type aTypeInfo = aTypeEnumerator.Current;
-
+			foreach (Type aTypeInfo in aAttribFunction)
+			{
 				Object[] aAttributeConstructs;
 
 				ModuleInfoAttribute aAttribute = null;
@@ -320,8 +313,7 @@ namespace TalsaZa.ZWheel
 						aTileSize.Width = aWidth;
 					}
 				}
-			}}
-			finally { if (aTypeEnumerator != null) aTypeEnumerator.Dispose(); }
+			}
 			aGraphics.Dispose();
 
 			this.lstModule.TileSize = aTileSize;
@@ -705,7 +697,7 @@ namespace TalsaZa.ZWheel
 		{
 		}
 
-		protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		protected override void Dispose(bool disposing)
 		{
 			// The grid buttons are children of pnlButton and are disposed with the control tree by
 			// base.Dispose, not through components.

@@ -5,8 +5,6 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 
-using TalsaZa.ZWheel;
-
 namespace TalsaZa.ZWheel
 {
 	/// <summary>

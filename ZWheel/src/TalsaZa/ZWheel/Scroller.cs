@@ -1,5 +1,4 @@
 namespace TalsaZa.ZWheel {
-    using TalsaZa.ZWheel;
     using System;
     using System.Diagnostics;
     using System.Drawing;

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 namespace TalsaZa.ZWheel.Plugin
@@ -47,7 +46,6 @@ namespace TalsaZa.ZWheel.Plugin
         /// Shows the content of RootPath as a menu at the click point; an empty or missing folder
         /// shows nothing and reports false.
         /// </summary>
-        [return: MarshalAs(UnmanagedType.U1)]
         public override bool ExecCommand(ModuleArgs args)
         {
             string rootPath = null;

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 namespace TalsaZa.ZWheel.Plugin
@@ -27,7 +26,6 @@ namespace TalsaZa.ZWheel.Plugin
             return bitmap;
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
         public override bool ShowSetupDialog(ModuleData data)
         {
             using (FileMenuSetup setup = new FileMenuSetup(data)) {

@@ -1,8 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using System.Runtime.InteropServices;
-using TalsaZa.ZWheel;
 
 namespace TalsaZa.ZWheel.Plugin
 {
@@ -64,7 +62,7 @@ namespace TalsaZa.ZWheel.Plugin
 
         #region Overridden_methods
 
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        protected override void Dispose(bool disposing)
         {
             if (disposing) {
                 // The finally releases the base form even if disposing the components throws.

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using System.Runtime.InteropServices;
 
 namespace TalsaZa.ZWheel.Plugin
 {
@@ -182,7 +181,6 @@ namespace TalsaZa.ZWheel.Plugin
         /// <summary>
         /// 設定ファイルからプロパティをロードします。
         /// </summary>
-        [return: MarshalAs(UnmanagedType.U1)]
         protected bool LoadSetting()
         {
             bool ret = true;	// OK
@@ -210,7 +208,6 @@ namespace TalsaZa.ZWheel.Plugin
         /// <summary>
         /// プロパティを設定ファイルに保存します。
         /// </summary>
-        [return: MarshalAs(UnmanagedType.U1)]
         protected bool SaveSetting()
         {
             bool ret = true;	// OK
@@ -271,7 +268,7 @@ namespace TalsaZa.ZWheel.Plugin
 
         #region Overridden_methods
 
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        protected override void Dispose(bool disposing)
         {
             if (disposing) {
                 try {

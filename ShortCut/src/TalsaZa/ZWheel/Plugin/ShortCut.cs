@@ -4,7 +4,6 @@ namespace TalsaZa.ZWheel.Plugin
     using System.Diagnostics;
     using System.Drawing;
     using System.IO;
-    using System.Runtime.InteropServices;
     using System.Windows.Forms;
 
     public class ShortCutAttribute: ModuleInfoAttribute
@@ -66,7 +65,6 @@ namespace TalsaZa.ZWheel.Plugin
         }
 
 
-        [return:MarshalAs(UnmanagedType.U1)]
         public override bool ShowSetupDialog(ModuleData data)
         {
             using(ShortCutSetup dlg = new ShortCutSetup(data))
@@ -116,7 +114,6 @@ namespace TalsaZa.ZWheel.Plugin
             return null;
         }
 
-        [return:MarshalAs(UnmanagedType.U1)]
         public override bool ExecCommand(ModuleArgs args)
         {
  

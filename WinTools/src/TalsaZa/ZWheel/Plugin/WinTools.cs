@@ -1,10 +1,8 @@
-using TalsaZa.ZWheel.Plugin;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Runtime.CompilerServices;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 namespace TalsaZa.ZWheel.Plugin
@@ -44,7 +42,6 @@ namespace TalsaZa.ZWheel.Plugin
       return bitmap;
     }
 
-    [return: MarshalAs(UnmanagedType.U1)]
     public override bool ExecCommand(ModuleArgs args)
     {
       // A module saved without ToolType falls back to tool 0.

@@ -1,10 +1,8 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.ComponentModel;
-using TalsaZa.ZWheel.Plugin;
 
 namespace TalsaZa.ZWheel.Plugin
 {
@@ -35,7 +33,6 @@ namespace TalsaZa.ZWheel.Plugin
 			return bitmap;
 		}
 
-		[return: MarshalAs(UnmanagedType.U1)]
 		public override bool ShowSetupDialog(ModuleData data)
 		{
 			using (WinToolsSetup setup = new WinToolsSetup(data))
