@@ -29,7 +29,6 @@ internal static class NativeMethods
     /// </summary>
     internal static int SendMessage(IntPtr hWnd, uint Msg, uint wParam, int lParam)
     {
-      int num = NativeMethods.SendMessageW(hWnd, Msg, wParam, lParam);
-      return num;
+      return NativeMethods.SendMessageW(hWnd, Msg, wParam, lParam);
     }
 }

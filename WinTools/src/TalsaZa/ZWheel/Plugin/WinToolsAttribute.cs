@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
@@ -11,16 +10,15 @@ namespace TalsaZa.ZWheel.Plugin
 		public override Bitmap GetButtonBitmap(ModuleData data)
 		{
 			Bitmap bitmap = null;
-			int ToolTypeIndex = 0;
+			int toolType = 0;
 			ComponentResourceManager resources = new ComponentResourceManager(typeof(WinTools));
-			bitmap = null;
 			if (data.ContainsKey("ToolType"))
 			{
-				ToolTypeIndex = Convert.ToInt32(data["ToolType"]);
+				toolType = Convert.ToInt32(data["ToolType"]);
 			}
 			// The toolbar uses the hover image as the setup preview, matching GetBackImage's
 			// naming.
-			bitmap = (Bitmap)resources.GetObject("Img.BtnEnter" + ToolTypeIndex);
+			bitmap = (Bitmap)resources.GetObject("Img.BtnEnter" + toolType);
 			if (bitmap != null)
 			{
 				// Scaled to 16x16 for the button list, the full-size image released; a missing
@@ -39,7 +37,7 @@ namespace TalsaZa.ZWheel.Plugin
 			{
 				// Only OK counts as accepted, so Cancel or closing the dialog leaves the button
 				// unchanged.
-				return ((setup.ShowDialog() == DialogResult.OK) ? true : false);
+				return (setup.ShowDialog() == DialogResult.OK);
 			}
 		}
 	}
