@@ -114,7 +114,6 @@ namespace TalsaZa.ZWheel
             }
             lblText.Text = text;
 
-            x = x;
             // The tip's bottom edge is placed at y, so the tip sits above the given point.
             y = y - this.Height;
 
@@ -160,7 +159,7 @@ namespace TalsaZa.ZWheel
             base.OnResize(e);
 
             //DIR図形を取得
-            gpSys = (GraphicsPath)this.GetGraphPath();
+            gpSys = this.GetGraphPath();
 
             //リージョンを生成
             Region rgOld = this.Region;
@@ -182,7 +181,7 @@ namespace TalsaZa.ZWheel
             base.OnPaint(e);
 
             //DIR図形を取得
-            gpSys = (GraphicsPath)this.GetGraphPath();
+            gpSys = this.GetGraphPath();
 
             //フレームを描画
             pnBase = new System.Drawing.Pen(this.ForeColor, 2F);
@@ -196,7 +195,7 @@ namespace TalsaZa.ZWheel
         /// <summary>
         /// 本ウィンドウの吹き出し型外形を返却します。
         /// </summary>
-        protected virtual Object GetGraphPath ()
+        protected virtual GraphicsPath GetGraphPath ()
         {
             //外形情報
             Point[] bsStage = null;

@@ -75,8 +75,6 @@ namespace TalsaZa.ZWheel
 				bimage = null;
 				fimage = null;
 				graphics = Graphics.FromImage(Image);
-				bimage = null;
-				fimage = null;
 				if(Module != null)
 				{
 					fimage = Module.GetForeImage(type);
@@ -477,8 +475,6 @@ namespace TalsaZa.ZWheel
 		}
 		protected void btnLaunch_MouseLeave(object sender, System.EventArgs e)
 		{
-			Button button = null;
-			button = (Button)sender;
 			m_Balloon.Hide();
 		}
 		protected void btnLaunch_EnterButton(object sender, System.Windows.Forms.MouseEventArgs e)

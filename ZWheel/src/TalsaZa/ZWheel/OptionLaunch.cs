@@ -43,8 +43,6 @@ namespace TalsaZa.ZWheel
 			{
 				get
 				{
-					LaunchData rData = null;
-
 					LaunchSetting aSetting = null;
 
 					aSetting = ZWheelApp.CurrentDocument.LaunchSetting;
@@ -55,9 +53,7 @@ namespace TalsaZa.ZWheel
 					x = x + aSetting.MatrixSizeX / 2;
 					y = y + aSetting.MatrixSizeY / 2;
 
-					rData = m_LaunchDatas[x, y];
-
-					return rData;
+					return m_LaunchDatas[x, y];
 				}
 				set
 				{
@@ -125,7 +121,6 @@ namespace TalsaZa.ZWheel
 			LaunchData aData;
 			LaunchSetting.LaunchInfo aInfo = null;
 			LaunchSetting aSetting = null;
-			aInfo = null;
 			aData = null;
 
 			aSetting = ZWheelApp.CurrentDocument.LaunchSetting;
@@ -245,7 +240,6 @@ namespace TalsaZa.ZWheel
 
 			Function aAttribFunction = null;
 			Document aAttribDocument;
-			aGraphics = null;
 
 			aAttribFunction = ZWheelApp.CurrentFunction;
 			aAttribDocument = ZWheelApp.CurrentDocument;
@@ -467,7 +461,6 @@ namespace TalsaZa.ZWheel
 			LaunchPage aPage2 = null;
 
 			aNumber = this.tabButton.SelectedIndex;
-			int aCount = this.tabButton.TabCount;
 
 			// Only the page data is swapped. Tab titles are positional ("PageN"), so they need no
 			// change. Moving the selection redraws the grid.
@@ -520,7 +513,6 @@ namespace TalsaZa.ZWheel
 			LaunchData aLaunchData;
 
 			ListViewItem aItem = null;
-			aData = null;
 			aLaunchData = null;
 
 			aItem = (ListViewItem)e.Item;

@@ -488,8 +488,8 @@ namespace TalsaZa.ZWheel
 			
 			this.chkScrollFlipX.Checked = setting.ScrollFlipX;
 			this.chkScrollFlipY.Checked = setting.ScrollFlipY;
-			this.numScrollLineX.Value = (decimal)setting.ScrollLineX;
-			this.numScrollLineY.Value = (decimal)setting.ScrollLineY;
+			this.numScrollLineX.Value = setting.ScrollLineX;
+			this.numScrollLineY.Value = setting.ScrollLineY;
 			
 			this.grdScroll.Rows.Clear();
 			foreach (var opt in setting.ActionInfos) {
@@ -635,7 +635,7 @@ namespace TalsaZa.ZWheel
 				// timDrawRect_Tick makes before moving on. The handle is then reset so the next
 				// drag starts with no window highlighted.
 				ZWheelAPI.HighlightingWindow(this.m_HighlightWindow);
-				this.m_HighlightWindow = (IntPtr)0;
+				this.m_HighlightWindow = IntPtr.Zero;
 			}
 			
 			Cursor.Current = Cursors.Arrow;
@@ -802,12 +802,11 @@ namespace TalsaZa.ZWheel
 				var row1 = obj1 as DataGridViewRow;
 				var row2 = obj2 as DataGridViewRow;
 
-				int result = 0;
 				if (row1 != null && row1.Tag != null && row2 != null && row2.Tag != null) {
 					return (int)row1.Tag - (int)row2.Tag;
 				}
 				
-				return result;
+				return 0;
 			}
 		}
 

@@ -86,7 +86,7 @@ namespace TalsaZa.ZWheel
 			menuItemMain = new ToolStripMenuItem();
 			menuItemMain.Name = "Action";
 			menuItemMain.Text = "動作(&A)";
-			menuItemMain.Image = (System.Drawing.Image)rcData.GetBitmap("Img.TrayMode");
+			menuItemMain.Image = rcData.GetBitmap("Img.TrayMode");
 			menuItemMain.DropDownOpening += new EventHandler(MenuItemUpdate);
 			menuContext.Items.Add(menuItemMain);
 
@@ -118,7 +118,7 @@ namespace TalsaZa.ZWheel
 			menuItemMain = new ToolStripMenuItem();
 			menuItemMain.Name = "Status";
 			menuItemMain.Text = "情報(&I)...";
-			menuItemMain.Image = (System.Drawing.Image)rcData.GetBitmap("Img.TrayInfo");
+			menuItemMain.Image = rcData.GetBitmap("Img.TrayInfo");
 			menuItemMain.Click += new EventHandler(StatusMenu_Click);
 			menuContext.Items.Add(menuItemMain);
 
@@ -126,7 +126,7 @@ namespace TalsaZa.ZWheel
 			menuItemMain = new ToolStripMenuItem();
 			menuItemMain.Name = "Setting";
 			menuItemMain.Text = "設定(&S)...";
-			menuItemMain.Image = (System.Drawing.Image)rcData.GetBitmap("Img.TrayData");
+			menuItemMain.Image = rcData.GetBitmap("Img.TrayData");
 			menuItemMain.Click += new EventHandler(SettingMenu_Click);
 			menuContext.Items.Add(menuItemMain);
 
@@ -139,7 +139,7 @@ namespace TalsaZa.ZWheel
 			menuItemMain = new ToolStripMenuItem();
 			menuItemMain.Name = "AppExit";
 			menuItemMain.Text = "終了(&X)";
-			menuItemMain.Image = (System.Drawing.Image)rcData.GetBitmap("Img.TrayExit");
+			menuItemMain.Image = rcData.GetBitmap("Img.TrayExit");
 			menuItemMain.Click += new EventHandler(AppExitMenu_Click);
 			menuContext.Items.Add(menuItemMain);
 
@@ -151,7 +151,7 @@ namespace TalsaZa.ZWheel
 		void DeleteTaskTray()
 		{
 			// アイコンを手放す
-			(m_TaskTray as IDisposable)?.Dispose();
+			m_TaskTray?.Dispose();
 		}
 
 		#endregion
@@ -266,7 +266,7 @@ namespace TalsaZa.ZWheel
 				m_ZwOption = new Option();
 				// シングルトン
 				m_ZwOption.ShowDialog();
-				(m_ZwOption as IDisposable)?.Dispose();
+				m_ZwOption?.Dispose();
 				// Clearing the field re-enables the tray menu on its next opening.
 				m_ZwOption = null;
 			}

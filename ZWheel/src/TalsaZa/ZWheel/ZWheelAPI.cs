@@ -252,12 +252,8 @@ namespace TalsaZa.ZWheel
 
         public static IntPtr GetTopParentWindow(IntPtr window)
         {
-            IntPtr result;
-
             // Top Window Handle
-            IntPtr tempWindow = GetAncestor(window, GA_ROOT);
-            result = tempWindow;
-            return (result);
+            return (GetAncestor(window, GA_ROOT));
         }
 
 
@@ -307,28 +303,22 @@ namespace TalsaZa.ZWheel
 
         public static IntPtr[] GetChildWindowList(IntPtr window)
         {
-            List<IntPtr> childWindowList = null;
-            childWindowList = new List<IntPtr>();
-            GCHandle handle = new GCHandle();
+            List<IntPtr> childWindowList = new List<IntPtr>();
             // The GCHandle lets the managed list travel through the native callback as an IntPtr
             // and stay reachable until Free is called.
-            handle = GCHandle.Alloc(childWindowList);
-            IntPtr childWindowList_IntPtr = GCHandle.ToIntPtr(handle);
-            WindowsAPI.EnumChildWindowsStart(window, new WindowsAPI.EnumChildWindowsEvent(GetChildWindowProc), childWindowList_IntPtr);
+            GCHandle handle = GCHandle.Alloc(childWindowList);
+            WindowsAPI.EnumChildWindowsStart(window, new WindowsAPI.EnumChildWindowsEvent(GetChildWindowProc), GCHandle.ToIntPtr(handle));
             // Free runs only after enumeration returns, so the handle stays valid for every
             // callback.
             handle.Free();
-            IntPtr[] result = childWindowList.ToArray();
-            return(result);
+            return(childWindowList.ToArray());
         }
 
 
-        public static bool GetChildWindowProc(IntPtr window, IntPtr @object)
+        public static bool GetChildWindowProc(IntPtr window, IntPtr lParam)
         {
-            List<IntPtr> childWindowList = null;
-            GCHandle handle = new GCHandle();
-            handle = GCHandle.FromIntPtr(@object);
-            childWindowList = (List<IntPtr>)handle.Target;
+            GCHandle handle = GCHandle.FromIntPtr(lParam);
+            List<IntPtr> childWindowList = (List<IntPtr>)handle.Target;
             if(childWindowList != null)
             {
                 childWindowList.Add(window);
@@ -404,7 +394,7 @@ namespace TalsaZa.ZWheel
                 // The screen coordinates go into the low word (X) and high word (Y) of lParam;
                 // masking X with 0xFFFF keeps a negative X on a second monitor from filling the
                 // high word.
-                lParam = ((int)cPoint.Y << 16) | ((int)cPoint.X & 0xFFFF);                                                   //##### For Position Value
+                lParam = (cPoint.Y << 16) | (cPoint.X & 0xFFFF);                                                             //##### For Position Value
                 // The button and modifier flags are read from the live key state at send time and
                 // fill the low word beside the delta.
                 wParam = wParam | (uint)((GetAsyncKeyState(VK_LBUTTON)  & 0x8000) != 0 ? MK_LBUTTON  : 0);                  //##### For Mouse Key    Value

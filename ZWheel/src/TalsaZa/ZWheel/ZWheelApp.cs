@@ -141,7 +141,7 @@ namespace TalsaZa.ZWheel
 			{
 				m_Instance.SaveDocument();
 				m_Instance.m_Document.ReleaseSettings();
-				((IDisposable)m_Instance).Dispose();
+				m_Instance.Dispose();
 				m_Instance = null;
 			}
 		}
@@ -209,7 +209,7 @@ namespace TalsaZa.ZWheel
                 // rewrites any version it finds to the current one.
                 sFormatter.AssemblyFormat = System.Runtime.Serialization.Formatters.FormatterAssemblyStyle.Simple;
                 sFormatter.TypeFormat     = System.Runtime.Serialization.Formatters.FormatterTypeStyle.TypesAlways;
-                sFormatter.Binder         = (SerializationBinder)new ZWheelApp.Binder();
+                sFormatter.Binder         = new ZWheelApp.Binder();
 				path = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\";
 				path = path + @"TalsaZa\ZWheel" + @"\";
 				path = path + @"1.0" + @"\";
@@ -228,7 +228,7 @@ namespace TalsaZa.ZWheel
 					sFormatter = new BinaryFormatter();
                     sFormatter.AssemblyFormat = System.Runtime.Serialization.Formatters.FormatterAssemblyStyle.Simple;
                     sFormatter.TypeFormat     = System.Runtime.Serialization.Formatters.FormatterTypeStyle.TypesAlways;
-                    sFormatter.Binder         = (SerializationBinder)new ZWheelApp.Binder();
+                    sFormatter.Binder         = new ZWheelApp.Binder();
 					path = AppDomain.CurrentDomain.BaseDirectory;
 					path = path + @"ZWheel.dat";
 					using(FileStream fromFileStream = new FileStream(path, FileMode.Open, FileAccess.Read))
