@@ -9,7 +9,7 @@ internal static class NativeMethods {
     /// </summary>
     [global::System.Security.SuppressUnmanagedCodeSecurityAttribute]
     [global::System.Runtime.InteropServices.DllImportAttribute("user32.dll", CallingConvention = global::System.Runtime.InteropServices.CallingConvention.StdCall, SetLastError = true)]
-    public static extern unsafe int SetForegroundWindow(global::HWND__* p0);
+    public static extern unsafe int SetForegroundWindow(global::HWND__* hWnd);
 
     /// <summary>
     /// The second argument is a show command; ExecCommand passes 9 to restore a minimized window
@@ -17,7 +17,7 @@ internal static class NativeMethods {
     /// </summary>
     [global::System.Security.SuppressUnmanagedCodeSecurityAttribute]
     [global::System.Runtime.InteropServices.DllImportAttribute("user32.dll", CallingConvention = global::System.Runtime.InteropServices.CallingConvention.StdCall, SetLastError = true)]
-    public static extern unsafe int ShowWindowAsync(global::HWND__* p0, int p1);
+    public static extern unsafe int ShowWindowAsync(global::HWND__* hWnd, int nCmdShow);
 
     /// <summary>
     /// Returns nonzero when the window is minimized, which decides whether it must be restored
@@ -25,14 +25,14 @@ internal static class NativeMethods {
     /// </summary>
     [global::System.Security.SuppressUnmanagedCodeSecurityAttribute]
     [global::System.Runtime.InteropServices.DllImportAttribute("user32.dll", CallingConvention = global::System.Runtime.InteropServices.CallingConvention.StdCall, SetLastError = true)]
-    public static extern unsafe int IsIconic(global::HWND__* p0);
+    public static extern unsafe int IsIconic(global::HWND__* hWnd);
 
     /// <summary>
     /// The high bit (0x8000) of the result is set while the key is down at the moment of the call.
     /// </summary>
     [global::System.Security.SuppressUnmanagedCodeSecurityAttribute]
     [global::System.Runtime.InteropServices.DllImportAttribute("user32.dll", CallingConvention = global::System.Runtime.InteropServices.CallingConvention.StdCall, SetLastError = true)]
-    public static extern short GetAsyncKeyState(int p0);
+    public static extern short GetAsyncKeyState(int vKey);
 
     /// <summary>
     /// Fills the given _SHFILEINFOW; any icon handle it returns is owned by the caller and must be
@@ -40,15 +40,15 @@ internal static class NativeMethods {
     /// </summary>
     [global::System.Security.SuppressUnmanagedCodeSecurityAttribute]
     [global::System.Runtime.InteropServices.DllImportAttribute("shell32.dll", CallingConvention = global::System.Runtime.InteropServices.CallingConvention.StdCall, SetLastError = true)]
-    public static extern unsafe uint SHGetFileInfoW(char* p0, uint p1, global::_SHFILEINFOW* p2, uint p3, uint p4);
+    public static extern unsafe uint SHGetFileInfoW(char* pszPath, uint dwFileAttributes, global::_SHFILEINFOW* psfi, uint cbFileInfo, uint uFlags);
 
     [global::System.Security.SuppressUnmanagedCodeSecurityAttribute]
     [global::System.Runtime.InteropServices.DllImportAttribute("user32.dll", CallingConvention = global::System.Runtime.InteropServices.CallingConvention.StdCall, SetLastError = true)]
-    public static extern unsafe int DestroyIcon(global::HICON__* p0);
+    public static extern unsafe int DestroyIcon(global::HICON__* hIcon);
 
     [global::System.Security.SuppressUnmanagedCodeSecurityAttribute]
     [global::System.Runtime.InteropServices.DllImportAttribute("shell32.dll", CallingConvention = global::System.Runtime.InteropServices.CallingConvention.StdCall, SetLastError = true)]
-    public static extern unsafe uint ExtractIconExW(char* p0, int p1, global::HICON__** p2, global::HICON__** p3, uint p4);
+    public static extern unsafe uint ExtractIconExW(char* lpszFile, int nIconIndex, global::HICON__** phiconLarge, global::HICON__** phiconSmall, uint nIcons);
 }
 
 /// <summary>

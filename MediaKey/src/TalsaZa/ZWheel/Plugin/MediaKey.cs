@@ -18,7 +18,6 @@ namespace TalsaZa.ZWheel.Plugin {
 			Bitmap imgRet = null;
 			int iToolType = 0;
 			ComponentResourceManager plugInfo = new ComponentResourceManager(typeof(MediaKey));
-			imgRet = null;
 
 			if (data.ContainsKey("ToolType")) {
 				iToolType = Convert.ToInt32(data["ToolType"]);
@@ -28,15 +27,9 @@ namespace TalsaZa.ZWheel.Plugin {
 		}
 
 		public override bool ShowSetupDialog(ModuleData data) {
-			bool rslt;
 			using (MediaKeySetup setupdlg = new MediaKeySetup(data)) {
-				if (setupdlg.ShowDialog() == DialogResult.OK) {
-					rslt = true;
-				} else {
-					rslt = false;
-				}
+				return (setupdlg.ShowDialog() == DialogResult.OK);
 			}
-			return rslt;
 		}
 
 	}
@@ -59,7 +52,6 @@ namespace TalsaZa.ZWheel.Plugin {
 			string strRet = null;
 			ComponentResourceManager plugInfo = new ComponentResourceManager(typeof(MediaKey));
 			int iToolType = 0;
-			strRet = null;
 
 			if (Data.ContainsKey("ToolType")) {
 				iToolType = Convert.ToInt32(Data["ToolType"]);
@@ -73,7 +65,6 @@ namespace TalsaZa.ZWheel.Plugin {
 			Bitmap imgRet = null;
 			int iToolType = 0;
 			ComponentResourceManager plugInfo = new ComponentResourceManager(typeof(MediaKey));
-			imgRet = null;
 
 			if (Data.ContainsKey("ToolType")) {
 				iToolType = Convert.ToInt32(Data["ToolType"]);
@@ -86,7 +77,6 @@ namespace TalsaZa.ZWheel.Plugin {
 		public override Bitmap GetBackImage(ImageType type) {
 			Bitmap imgRet = null;
 			ComponentResourceManager plugInfo = new ComponentResourceManager(typeof(MediaKey));
-			imgRet = null;
 			if (type == ImageType.MouseEnter) {
 				imgRet = (Bitmap)plugInfo.GetObject("Img.BtnEnter");
 			} else if (type == ImageType.MouseLeave) {
@@ -154,7 +144,7 @@ namespace TalsaZa.ZWheel.Plugin {
 		/// <summary>
 		/// 使用されているリソースに後処理を実行します。
 		/// </summary>
-		private new void Dispose() {
+		private void DisposeComponents() {
 			if (components != null) {
 				components.Dispose();
 			}
@@ -298,10 +288,10 @@ namespace TalsaZa.ZWheel.Plugin {
 			}
 		}
 
-		protected override void Dispose(bool Disposing) {
-			if (Disposing) {
+		protected override void Dispose(bool disposing) {
+			if (disposing) {
 				try {
-					Dispose();
+					DisposeComponents();
 				} finally {
 					base.Dispose(true);
 				}

@@ -84,8 +84,7 @@ namespace TalsaZa.ZWheel.Plugin
             {
                 // NumericUpDown.Value throws ArgumentOutOfRangeException outside 0..32767, and the
                 // constructor then disposes the form and rethrows.
-                decimal value = (decimal)Convert.ToInt32(m_ModuleData["IcoIndex"]);
-                this.numIcoIndex.Value = value;
+                this.numIcoIndex.Value = Convert.ToInt32(m_ModuleData["IcoIndex"]);
             }
             // Refreshes the dependent display once after every field is filled, because assigning
             // Text here does not raise the Validated event.
@@ -109,9 +108,8 @@ namespace TalsaZa.ZWheel.Plugin
             m_ModuleData["WinStyle"] = this.cmbWinStyle.SelectedIndex;
             m_ModuleData["ExecCtrl"] = this.chkExecCtrl.Checked;
             m_ModuleData["IconFile"] = this.txtIconFile.Text;
-            decimal value = this.numIcoIndex.Value;
             // The range is 0..32767 with no decimal places, so the cast to int loses nothing.
-            m_ModuleData["IcoIndex"] = (int)value;
+            m_ModuleData["IcoIndex"] = (int)this.numIcoIndex.Value;
            
             return ret;
         }
