@@ -143,7 +143,7 @@ namespace TalsaZa.ZWheel
             base.OnShown(e);
 
             //最前面配置
-            SetWindowPos(this.Handle, new IntPtr(-1), 0, 0, 0, 0, 0x13);
+            SetWindowPos(this.Handle, ZWheelAPI.HWND_TOPMOST, 0, 0, 0, 0, ZWheelAPI.SWP_NOSIZE | ZWheelAPI.SWP_NOMOVE | ZWheelAPI.SWP_NOACTIVATE);
         }
 
         /// <summary>

@@ -209,15 +209,15 @@ namespace TalsaZa.ZWheel {
                     yDelta > 16) {
                     // 移動が多いほうの移動量を計算する
                     if (xDelta > yDelta) {
-                        // The axis with the larger offset wins, and a tie goes to vertical. 120 is
-                        // one standard wheel notch.
+                        // The axis with the larger offset wins, and a tie goes to vertical.
+                        // WHEEL_DELTA is one standard wheel notch.
                         txType = ZWheelAPI.ScrollType.Horz;
                         // The sign is positive when the cursor is left of or above TargetLocate.
-                        xyDelta = TargetLocate.X > cntLocate.X ? 120 : -120;
+                        xyDelta = TargetLocate.X > cntLocate.X ? ZWheelAPI.WHEEL_DELTA : -ZWheelAPI.WHEEL_DELTA;
                         mSec = 500 - (xDelta * 5);
                     } else {
                         txType = ZWheelAPI.ScrollType.Vert;
-                        xyDelta = TargetLocate.Y > cntLocate.Y ? 120 : -120;
+                        xyDelta = TargetLocate.Y > cntLocate.Y ? ZWheelAPI.WHEEL_DELTA : -ZWheelAPI.WHEEL_DELTA;
                         mSec = 500 - (yDelta * 5);
                     }
 

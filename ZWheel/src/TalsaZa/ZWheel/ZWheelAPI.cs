@@ -13,10 +13,10 @@ namespace TalsaZa.ZWheel
     {
         private const uint   GA_ROOT            = 2;
         private const int    SW_SHOWNOACTIVATE  = 4;
-        private static readonly IntPtr HWND_TOPMOST = new IntPtr(-1);
-        private const uint   SWP_NOSIZE         = 0x0001;
-        private const uint   SWP_NOMOVE         = 0x0002;
-        private const uint   SWP_NOACTIVATE     = 0x0010;
+        internal static readonly IntPtr HWND_TOPMOST = new IntPtr(-1);
+        internal const uint  SWP_NOSIZE         = 0x0001;
+        internal const uint  SWP_NOMOVE         = 0x0002;
+        internal const uint  SWP_NOACTIVATE     = 0x0010;
         private const uint   SWP_SHOWWINDOW     = 0x0040;
 
         private const uint   WM_NULL            = 0x0000;
@@ -24,7 +24,7 @@ namespace TalsaZa.ZWheel
         private const int    WM_VSCROLL         = 0x0115;
         private const uint   WM_MOUSEWHEEL      = 0x020A;
         private const uint   WM_MOUSEHWHEEL     = 0x020E;
-        private const int    WHEEL_DELTA        = 120;
+        internal const int   WHEEL_DELTA        = 120;
         private const int    SB_PAGEUP          = 2;
         private const int    SB_PAGEDOWN        = 3;
 
