@@ -1,3 +1,6 @@
+using System.Runtime.InteropServices;
+using System.Security;
+
 ///<summary>
 /// Win32 window, keyboard and icon functions used by the plugin.
 ///</summary>
@@ -7,48 +10,48 @@ internal static class NativeMethods {
     /// Returns nonzero when the window was brought to the foreground; ExecCommand passes that
     /// result back as its own.
     /// </summary>
-    [global::System.Security.SuppressUnmanagedCodeSecurityAttribute]
-    [global::System.Runtime.InteropServices.DllImportAttribute("user32.dll", CallingConvention = global::System.Runtime.InteropServices.CallingConvention.StdCall, SetLastError = true)]
-    public static extern unsafe int SetForegroundWindow(global::HWND__* hWnd);
+    [SuppressUnmanagedCodeSecurity]
+    [DllImport("user32.dll", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
+    public static extern unsafe int SetForegroundWindow(HWND__* hWnd);
 
     /// <summary>
     /// The second argument is a show command; ExecCommand passes 9 to restore a minimized window
     /// without waiting for it to repaint.
     /// </summary>
-    [global::System.Security.SuppressUnmanagedCodeSecurityAttribute]
-    [global::System.Runtime.InteropServices.DllImportAttribute("user32.dll", CallingConvention = global::System.Runtime.InteropServices.CallingConvention.StdCall, SetLastError = true)]
-    public static extern unsafe int ShowWindowAsync(global::HWND__* hWnd, int nCmdShow);
+    [SuppressUnmanagedCodeSecurity]
+    [DllImport("user32.dll", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
+    public static extern unsafe int ShowWindowAsync(HWND__* hWnd, int nCmdShow);
 
     /// <summary>
     /// Returns nonzero when the window is minimized, which decides whether it must be restored
     /// before being focused.
     /// </summary>
-    [global::System.Security.SuppressUnmanagedCodeSecurityAttribute]
-    [global::System.Runtime.InteropServices.DllImportAttribute("user32.dll", CallingConvention = global::System.Runtime.InteropServices.CallingConvention.StdCall, SetLastError = true)]
-    public static extern unsafe int IsIconic(global::HWND__* hWnd);
+    [SuppressUnmanagedCodeSecurity]
+    [DllImport("user32.dll", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
+    public static extern unsafe int IsIconic(HWND__* hWnd);
 
     /// <summary>
     /// The high bit (0x8000) of the result is set while the key is down at the moment of the call.
     /// </summary>
-    [global::System.Security.SuppressUnmanagedCodeSecurityAttribute]
-    [global::System.Runtime.InteropServices.DllImportAttribute("user32.dll", CallingConvention = global::System.Runtime.InteropServices.CallingConvention.StdCall, SetLastError = true)]
+    [SuppressUnmanagedCodeSecurity]
+    [DllImport("user32.dll", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
     public static extern short GetAsyncKeyState(int vKey);
 
     /// <summary>
     /// Fills the given _SHFILEINFOW; any icon handle it returns is owned by the caller and must be
     /// released with DestroyIcon.
     /// </summary>
-    [global::System.Security.SuppressUnmanagedCodeSecurityAttribute]
-    [global::System.Runtime.InteropServices.DllImportAttribute("shell32.dll", CallingConvention = global::System.Runtime.InteropServices.CallingConvention.StdCall, SetLastError = true)]
-    public static extern unsafe uint SHGetFileInfoW(char* pszPath, uint dwFileAttributes, global::_SHFILEINFOW* psfi, uint cbFileInfo, uint uFlags);
+    [SuppressUnmanagedCodeSecurity]
+    [DllImport("shell32.dll", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
+    public static extern unsafe uint SHGetFileInfoW(char* pszPath, uint dwFileAttributes, _SHFILEINFOW* psfi, uint cbFileInfo, uint uFlags);
 
-    [global::System.Security.SuppressUnmanagedCodeSecurityAttribute]
-    [global::System.Runtime.InteropServices.DllImportAttribute("user32.dll", CallingConvention = global::System.Runtime.InteropServices.CallingConvention.StdCall, SetLastError = true)]
-    public static extern unsafe int DestroyIcon(global::HICON__* hIcon);
+    [SuppressUnmanagedCodeSecurity]
+    [DllImport("user32.dll", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
+    public static extern unsafe int DestroyIcon(HICON__* hIcon);
 
-    [global::System.Security.SuppressUnmanagedCodeSecurityAttribute]
-    [global::System.Runtime.InteropServices.DllImportAttribute("shell32.dll", CallingConvention = global::System.Runtime.InteropServices.CallingConvention.StdCall, SetLastError = true)]
-    public static extern unsafe uint ExtractIconExW(char* lpszFile, int nIconIndex, global::HICON__** phiconLarge, global::HICON__** phiconSmall, uint nIcons);
+    [SuppressUnmanagedCodeSecurity]
+    [DllImport("shell32.dll", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
+    public static extern unsafe uint ExtractIconExW(char* lpszFile, int nIconIndex, HICON__** phiconLarge, HICON__** phiconSmall, uint nIcons);
 }
 
 /// <summary>
@@ -66,9 +69,9 @@ internal struct HICON__ {
 /// Layout must match the native structure field by field, with 260 and 80 character buffers for the
 /// display and type names.
 /// </summary>
-[global::System.Runtime.InteropServices.StructLayoutAttribute(global::System.Runtime.InteropServices.LayoutKind.Sequential, CharSet = global::System.Runtime.InteropServices.CharSet.Unicode)]
+[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
 internal unsafe struct _SHFILEINFOW {
-    public global::HICON__* hIcon;
+    public HICON__* hIcon;
     public int iIcon;
     public uint dwAttributes;
     public fixed char szDisplayName[260];
