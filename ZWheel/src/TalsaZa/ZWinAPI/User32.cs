@@ -7,7 +7,7 @@ namespace TalsaZa.ZWinAPI
 	{
 		#region ウィンドウの列挙デリゲート
 		/// <summary>
-		/// EnumChildWindowsFX 用
+		/// EnumChildWindowsStart 用
 		/// </summary>
 		[return: MarshalAs(UnmanagedType.Bool)]
 		internal delegate bool EnumChildWindowsEvent(IntPtr window, IntPtr Params);
