@@ -297,17 +297,25 @@ HWND WindowFromPoint(POINT pt)
     return (w == root) ? 0 : (HWND)w;
 }
 
+/* The root's child that holds w (0 for the root or no window); callers hold g_lock. */
+static Window top_level(Window w)
+{
+    Window root = 0, parent;
+    while ((parent = parent_of(display(), w, &root)) && parent != root)
+        w = parent;
+    return parent ? w : 0;
+}
+
 HWND GetAncestor(HWND hwnd, unsigned int flags)
 {
-    Window root = 0, w = (Window)hwnd, parent;
+    Window top;
     (void)flags;
     if (!hwnd)
         return 0;
     pthread_mutex_lock(&g_lock);
-    while ((parent = parent_of(display(), w, &root)) && parent != root)
-        w = parent;
+    top = top_level((Window)hwnd);
     pthread_mutex_unlock(&g_lock);
-    return parent ? (HWND)w : 0;
+    return (HWND)top;
 }
 
 HWND GetParent(HWND hwnd)
@@ -538,6 +546,25 @@ static void set_above(Window w, int above)
     XChangeProperty(display(), w, atom("_NET_WM_STATE"), XA_ATOM, 32, PropModeReplace, (unsigned char *)kept, n);
 }
 
+/* Windows brings the whole window to the top, with the windows it owns above it: here the top-level
+ * X window that holds w is raised (under Mono a form's handle is a child of it), then those whose
+ * WM_TRANSIENT_FOR names it, as Mono marks an owned form's. Callers hold g_lock. */
+static void raise_window(Window w)
+{
+    Window top = top_level(w), root, parent, owner, *children = NULL;
+    unsigned int count = 0;
+    if (!top)
+        return;
+    XRaiseWindow(display(), top);
+    if (!XQueryTree(display(), DefaultRootWindow(display()), &root, &parent, &children, &count))
+        return;
+    for (unsigned int i = 0; i < count; i++)
+        if (children[i] != top && XGetTransientForHint(display(), children[i], &owner) && owner == top)
+            raise_window(children[i]);
+    if (children)
+        XFree(children);
+}
+
 int PostMessageW(HWND hwnd, unsigned int msg, uintptr_t wParam, intptr_t lParam)
 {
     log_line("PostMessageW", 4, (uint64_t)hwnd, (uint64_t)msg, (uint64_t)wParam, (uint64_t)lParam);
@@ -556,7 +583,7 @@ static int show(const char *name, HWND hwnd, int cmd)
     if (!hwnd || cmd == 0)      /* SW_HIDE is left to the program */
         return 0;
     pthread_mutex_lock(&g_lock);
-    XRaiseWindow(display(), (Window)hwnd);
+    raise_window((Window)hwnd);
     XFlush(display());
     pthread_mutex_unlock(&g_lock);
     return 1;
@@ -582,7 +609,7 @@ int SetWindowPos(HWND hwnd, HWND after, int x, int y, int cx, int cy, unsigned i
     if (after == -1 || after == -2)     /* HWND_TOPMOST, HWND_NOTOPMOST */
         set_above((Window)hwnd, after == -1);
     if (after == -1 || after == 0)      /* HWND_TOPMOST, HWND_TOP */
-        XRaiseWindow(display(), (Window)hwnd);
+        raise_window((Window)hwnd);
     XFlush(display());
     pthread_mutex_unlock(&g_lock);
     return 1;
@@ -594,7 +621,7 @@ int SetForegroundWindow(HWND hwnd)
     if (!hwnd)
         return 0;
     pthread_mutex_lock(&g_lock);
-    XRaiseWindow(display(), (Window)hwnd);
+    raise_window((Window)hwnd);
     XSetInputFocus(display(), (Window)hwnd, RevertToParent, CurrentTime);
     XFlush(display());
     pthread_mutex_unlock(&g_lock);
